@@ -1,0 +1,16 @@
+using System;
+
+internal partial class Module1
+{
+    internal static double pi;
+
+    internal static unsafe bool isPartPlaceholder(AcDbObjectId* objId)
+    {
+        return isPartPlaceholder(objId, null, false);
+    }
+
+    internal static void InitializePi()
+    {
+        pi = Math.Atan(1.0) * 4.0;
+    }
+}

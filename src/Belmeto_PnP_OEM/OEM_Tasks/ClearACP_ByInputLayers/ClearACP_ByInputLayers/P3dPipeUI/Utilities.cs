@@ -1,0 +1,146 @@
+using System;
+using System.Collections.Generic;
+using System.Collections;
+using System.Reflection;
+using System.Xml;
+using System.IO;
+using Autodesk.ProcessPower.Common;
+
+namespace Autodesk.ProcessPower.P3D2ACP
+{
+    class ACP2P3DMapping:IDisposable
+    {
+        private static Dictionary<string, string> m_paschema;
+        private static Dictionary<string, string> m_apschema;
+
+        // Summary:
+        //      constructor
+        public ACP2P3DMapping()
+        {
+            P3d2ACPMapping();
+        } // constructor
+
+        // Summary:
+        //      given p3d property name, return p3d property value from the acp props
+        // Arguments:
+        //      hashtable contain all acp props
+        public string GetP3DValue(string p3dPropName, Dictionary<string, string> props)
+        {
+            // find the right acp prop name
+            string acpProp = GetACPPropValue(p3dPropName);
+            return GetP3DPropValue(props[acpProp]);
+        } // method
+
+        // Summary:
+        //      given acp property name, return acp property value from the p3d props
+        public string GetACPValue(string acpPropName, Dictionary<string, string> props)
+        {
+            // find the right p3d prop name
+            string p3dProp = GetP3DPropValue(acpPropName);
+            return GetACPPropValue(props[p3dProp]);
+        } // method
+
+        // Summary:
+        //      given acp propery name, return p3d property name
+        public string GetP3DPropValue(string acpPropName)
+        {
+            string dummy = string.Empty;
+
+            if(m_apschema.ContainsKey(acpPropName)==true)
+				dummy = m_apschema[acpPropName]; 
+			else
+				dummy = acpPropName;
+            return dummy;
+        } // method
+
+        // Summary:
+        //      given p3d property name, return acp property name as defined in schema
+        public string GetACPPropValue(string p3dPropName)
+        {
+            string dummy = string.Empty;
+			if(m_paschema.ContainsKey(p3dPropName)==true)
+				dummy = m_paschema[p3dPropName];
+			else
+				dummy = p3dPropName;
+            return dummy;
+        } // method
+
+        // Summary:
+        //      load p3d2acp mapping maps
+        void P3d2ACPMapping()
+        {
+            // create maps if not created yet
+            if ((m_paschema==null) || (m_apschema==null))
+            {
+                m_paschema = new Dictionary<string, string>();
+				m_apschema = new Dictionary<string, string>();
+
+				// retrieve the path for folder to store stanard mapping xml files
+				Assembly a = Assembly.GetExecutingAssembly();
+				string fullpath = a.Location;
+				string path = Path.Combine(RegUtils.GetLocalMachineVerticalEnvPath(), "P3d2ACPPortMapping.xml");
+
+                //Read Port Mapping Xml
+                ReadP3d2ACPMapping(path);
+
+            } // if
+        } // method
+
+        // Summary:
+        //      read acp to p3d port mapping table
+        void ReadP3d2ACPMapping(string mapfile)
+        {
+			XmlDocument mappingDoc = new XmlDocument();
+            mappingDoc.XmlResolver = null;
+            mappingDoc.Load(mapfile);
+
+			ReadXML(mappingDoc, "//Mappings/NameMapping");
+			ReadXML(mappingDoc, "//Mappings/ValueMapping");
+
+        } // method
+
+		//Summary:
+		//		read the mapping xmls
+		void ReadXML(XmlDocument doc, string path)
+		{
+			string dummy;
+
+			XmlNodeList mapNodes = doc.SelectNodes(path);
+
+			for(int i=0; i<mapNodes.Count; i++)
+			{
+				//read a pair of infos
+				dummy = string.Empty;
+				XmlAttribute p3dp = mapNodes[i].Attributes["p3dValue"];
+				if(p3dp!=null)
+					dummy = p3dp.Value;
+
+				//read a pair of infos
+				string acpp = string.Empty;
+				XmlAttribute acpv = mapNodes[i].Attributes["acpValue"];
+				if(acpv!=null)
+					acpp = acpv.Value;
+
+				if(dummy.Length>0)
+				{
+					//add to hash table
+					m_paschema[dummy] = acpp;
+					m_apschema[acpp] = dummy;
+				}
+			}
+		} // method
+		#region IDisposable Members
+
+		protected virtual void Dispose(bool disposing)
+		{
+		}
+		public void Dispose()
+		{
+			this.Dispose(true);
+			// take this object off the finalization(Queue) to prevent finalization
+			//   code for this object from executing a second time
+			GC.SuppressFinalize(this);
+		}
+		#endregion
+}
+} // namespace Autodesk.ProcessPower.P3D2ACP

@@ -1,0 +1,1107 @@
+using System;
+using System.Diagnostics;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Security;
+using System.Windows.Forms;
+using Autodesk.ProcessPower.P3D2ACP;
+using Autodesk.ProcessPower.PipingValidation;
+using Autodesk.ProcessPower.PnP3dCommonUIMgd;
+using Autodesk.ProcessPower.PnP3dEquipment;
+using Autodesk.ProcessPower.PnP3dObjects;
+using Autodesk.ProcessPower.PnP3dPipeSupport;
+using Autodesk.ProcessPower.Validation;
+
+internal partial class Module1
+{
+	internal static unsafe void delete(void* pointer, void* place)
+	{
+	}
+
+	internal static unsafe void* Allocate(ulong size)
+	{
+		return bwe(size);
+	}
+
+	internal static unsafe void Free(void* pointer)
+	{
+		if (pointer != null)
+		{
+			bwf(pointer);
+		}
+	}
+
+	internal static unsafe char* GetStringBuffer(AcString* text)
+	{
+		return bxh(text);
+	}
+
+	internal static unsafe AcString* AssignString(AcString* text, AcString* source)
+	{
+		return bxi(text, source);
+	}
+
+	internal static unsafe Acad.ErrorStatus GetBlockTable(AcDbDatabase* database, AcDbBlockTable** table, AcDb.OpenMode mode)
+	{
+		return bxk(database, table, mode);
+	}
+
+	internal static void InitializePi1()
+	{
+		ov = Math.Atan(1d) * 4d;
+	}
+
+	internal static unsafe void DestroyPortHolder(az* holder)
+	{
+		DeletePortPointer((bb*)holder);
+	}
+
+	internal static unsafe void DestroyConnectionHolder(bc* holder)
+	{
+		DeleteConnectionPointer((bm*)holder);
+	}
+
+	internal static unsafe void AcPp3dInsertAdskConnectorFunc()
+	{
+		PlantInsertACPCmd plantInsertACPCmd = new PlantInsertACPCmd();
+		try
+		{
+			plantInsertACPCmd.run();
+		}
+		finally
+		{
+			if (plantInsertACPCmd != null)
+			{
+				((IDisposable)plantInsertACPCmd).Dispose();
+			}
+		}
+	}
+
+	internal static unsafe void AcPp3dEditAdskConnectorFunc()
+	{
+		PlantEditACPCmd plantEditACPCmd = new PlantEditACPCmd();
+		try
+		{
+			plantEditACPCmd.run();
+		}
+		finally
+		{
+			if (plantEditACPCmd != null)
+			{
+				((IDisposable)plantEditACPCmd).Dispose();
+			}
+		}
+	}
+
+	internal static unsafe void AcPp3dRoutePipeFromAdskConnectorFunc()
+	{
+		PlantRouteFromACPCmd plantRouteFromACPCmd = new PlantRouteFromACPCmd();
+		try
+		{
+			plantRouteFromACPCmd.run();
+		}
+		finally
+		{
+			if (plantRouteFromACPCmd != null)
+			{
+				((IDisposable)plantRouteFromACPCmd).Dispose();
+			}
+		}
+	}
+
+	internal static unsafe void DestroyWString(std.aw* text)
+	{
+		ays(text, true, 0ul);
+	}
+
+	internal static unsafe void DeletePortPointer(bb* holder)
+	{
+		AcPp3dPort* port = *(AcPp3dPort**)holder;
+		if (port != null)
+		{
+			azy(port, 3u);
+		}
+	}
+
+	internal static unsafe void DeleteConnectionPointer(bm* holder)
+	{
+		AcPp3dConnection* connection = *(AcPp3dConnection**)holder;
+		if (connection != null)
+		{
+			azz(connection, 3u);
+		}
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static unsafe bool DeletePortBuffer(bb* holder, AcPp3dPort* buffer, ulong count)
+	{
+		if (buffer != null)
+		{
+			azy(buffer, 3u);
+		}
+		return true;
+	}
+
+	internal static unsafe Acad.ErrorStatus OpenPart(AcPpDb3dPart** obj, AcDbObjectId id, AcDb.OpenMode mode, [MarshalAs(UnmanagedType.U1)] bool openErased)
+	{
+		return acdbOpenObject((AcDbObject**)obj, id, mode, openErased, bwk());
+	}
+
+	internal static unsafe Acad.ErrorStatus OpenBlockTableRecord(AcDbBlockTableRecord** obj, AcDbObjectId id, AcDb.OpenMode mode, [MarshalAs(UnmanagedType.U1)] bool openErased)
+	{
+		return acdbOpenObject((AcDbObject**)obj, id, mode, openErased, bwb());
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static unsafe bool StringEquals(AcString* text, char* other)
+	{
+		return byr(text, other) == 0;
+	}
+
+	internal static void InitializePi2()
+	{
+		tj = Math.Atan(1d) * 4d;
+	}
+
+	internal static unsafe void DestroyWritableObject(WritableAcDbObject* obj)
+	{
+		bai(obj);
+	}
+
+	internal static unsafe void DestroyObjectHolder(fc* holder)
+	{
+		bat(holder);
+	}
+
+	internal static unsafe char* GetStringPointer(AcString* text)
+	{
+		return bxh(text);
+	}
+
+	internal static unsafe char* GetStringText(AcString* text)
+	{
+		return bxh(text);
+	}
+
+	internal static void InitializePi3()
+	{
+		uk = Math.Atan(1d) * 4d;
+	}
+
+	internal static PnPTaskDialogResult acppShowCannotDetermineAutorouteAlertDialog()
+	{
+		return TaskDialogs.ShowCannotDetermineAutorouteAlertDialog((Control)null);
+	}
+
+	internal static PnPTaskDialogResult acppShowLineLockedAlertDialog()
+	{
+		return TaskDialogs.ShowLineLockedAlertDialog((Control)null);
+	}
+
+	internal static PnPTaskDialogResult acppShowDestinationLineLockedAlertDialog()
+	{
+		return TaskDialogs.ShowDestinationLineLockedAlertDialog((Control)null);
+	}
+
+	internal static unsafe std.aw* MoveAssignWString(std.aw* text, std.aw* right)
+	{
+		if (text != right)
+		{
+			ays(text, true, 0ul);
+			bbl(text, right);
+		}
+		return text;
+	}
+
+	internal static unsafe void FreeObjectIdArray(ax* holder)
+	{
+		AcDbObjectId* ids = *(AcDbObjectId**)holder;
+		if (ids != null)
+		{
+			bvq((void*)ids);
+		}
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static unsafe bool FreeObjectIdBuffer(ax* holder, AcDbObjectId* buffer, ulong count)
+	{
+		if (buffer != null)
+		{
+			bvq((void*)buffer);
+		}
+		return true;
+	}
+
+	internal static unsafe AcString* AssignString(AcString* text, char* source)
+	{
+		return bxi(text, source);
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static unsafe bool StringNotEquals(AcString* text, char* other)
+	{
+		return byr(text, other) != 0;
+	}
+
+	internal static void InitializePi4()
+	{
+		xd = Math.Atan(1d) * 4d;
+	}
+
+	internal static void InitializeHalfValue1()
+	{
+		xq = xg * 0.5;
+	}
+
+	internal static void InitializeCopiedValue1()
+	{
+		xv = xg;
+	}
+
+	internal static void InitializeDoubledValue1()
+	{
+		xk = xv * 2d;
+	}
+
+	internal static void InitializeAliasValue1()
+	{
+		xs = xx;
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static unsafe bool isPlaceHolder(AcDbObjectId* id)
+	{
+		return isPartPlaceholder(id);
+	}
+
+	internal static unsafe void DestroyParamValue(AQA_ParamValue* value)
+	{
+		bzj((AQA_Value*)value);
+	}
+
+	internal static unsafe void DestroyContainer(bl* container)
+	{
+		bcs((std.bp*)container);
+	}
+
+	internal static unsafe std.aw* AssignWString(std.aw* text, std.aw* right)
+	{
+		if (text != right)
+		{
+			ayr(text, right, 0ul, ulong.MaxValue);
+		}
+		return text;
+	}
+
+	internal static unsafe void FreeIntArray(ey* holder)
+	{
+		int* values = *(int**)holder;
+		if (values != null)
+		{
+			bvq((void*)values);
+		}
+	}
+
+	internal static unsafe void DestroyList(fp* list)
+	{
+		bdk(list);
+	}
+
+	internal static unsafe fs* MoveRange(fs* first, fs* last, fs* destination, std.fu* allocator)
+	{
+		std._Nonscalar_ptr_iterator_tag tag = default(std._Nonscalar_ptr_iterator_tag);
+		return bdv(first, last, destination, allocator, tag);
+	}
+
+	internal static unsafe Acad.ErrorStatus OpenSupport(AcPpDb3dSupport** obj, AcDbObjectId id, AcDb.OpenMode mode, [MarshalAs(UnmanagedType.U1)] bool openErased)
+	{
+		return acdbOpenObject((AcDbObject**)obj, id, mode, openErased, cbe());
+	}
+
+	internal static void InitializePi5()
+	{
+		zq = Math.Atan(1d) * 4d;
+	}
+
+	internal static unsafe void acppInitPipingValidationRules()
+	{
+		AcPpValidationManager instance = AcPpValidationManager.Instance;
+		bool flag = instance != null;
+		checked
+		{
+			if (flag)
+			{
+				string text = DisconnectedRule.ConstGuid();
+				string text2 = PropertyMismatchRule.ConstGuid();
+				string text3 = PlaceholderRule.ConstGuid();
+				bool flag2 = !instance.Rules.ContainsGuid(text);
+				if (flag2)
+				{
+					instance.Rules.Add(new DisconnectedRule());
+				}
+				bool flag3 = !instance.Rules.ContainsGuid(text2);
+				if (flag3)
+				{
+					instance.Rules.Add(new PropertyMismatchRule());
+				}
+				bool flag4 = !instance.Rules.ContainsGuid(text3);
+				if (flag4)
+				{
+					instance.Rules.Add(new PlaceholderRule());
+				}
+				AcPpValidationSettings settings = instance.Settings;
+				System.Collections.Specialized.StringCollection enabledRuleGuids = settings.EnabledRuleGuids;
+				bool flag5 = !enabledRuleGuids.Contains(text);
+				if (flag5)
+				{
+					settings.EnabledRuleGuids.Add(text);
+				}
+				bool flag6 = !enabledRuleGuids.Contains(text2);
+				if (flag6)
+				{
+					settings.EnabledRuleGuids.Add(text2);
+				}
+				bool flag7 = !enabledRuleGuids.Contains(text3);
+				if (flag7)
+				{
+					settings.EnabledRuleGuids.Add(text3);
+				}
+				string text4 = "Piping.Group.Guid";
+				bool flag8 = !settings.RuleGroups.ContainsGuid(text4);
+				if (flag8)
+				{
+					AcPpValidationRuleGroup acPpValidationRuleGroup = new AcPpValidationRuleGroup();
+					acPpValidationRuleGroup.Guid = text4;
+					acPpValidationRuleGroup.Description = bdy(173u);
+					acPpValidationRuleGroup.Name = bdy(172u);
+					acPpValidationRuleGroup.RuleGuids.Add(text);
+					acPpValidationRuleGroup.RuleGuids.Add(text3);
+					acPpValidationRuleGroup.RuleGuids.Add(text2);
+					settings.RuleGroups.Add(acPpValidationRuleGroup);
+				}
+			}
+		}
+	}
+
+	internal static unsafe void DeleteStringPointer(bg* holder)
+	{
+		AcString* text = *(AcString**)holder;
+		if (text != null)
+		{
+			bem(text, 3u);
+		}
+	}
+
+	internal static unsafe Acad.ErrorStatus OpenBlockTable(AcDbBlockTable** obj, AcDbObjectId id, AcDb.OpenMode mode, [MarshalAs(UnmanagedType.U1)] bool openErased)
+	{
+		return acdbOpenObject((AcDbObject**)obj, id, mode, openErased, cea());
+	}
+
+	internal static unsafe void ConstructTransparency(AcCmTransparency* transparency)
+	{
+	}
+
+	internal static void InitializePi6()
+	{
+		ace = Math.Atan(1d) * 4d;
+	}
+
+	internal static unsafe void DestroyTree(std.gj* tree)
+	{
+		bfi(tree);
+	}
+
+	internal static unsafe void DestroyTree(std.gy* tree)
+	{
+		bfo(tree);
+	}
+
+	internal static unsafe void FreeNodePointer(std.ha* holder)
+	{
+		delete(*(void**)holder);
+	}
+
+	internal static unsafe std.hf* GetIterator(std.gz* source, std.hf* result)
+	{
+		*(void**)result = *(void**)source;
+		return result;
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static unsafe bool IteratorsEqual(std.gg* left, std.gg* right)
+	{
+		return *(void**)left == *(void**)right;
+	}
+
+	internal static unsafe void FreeNode(std.hc* allocator, std.hk* node)
+	{
+		delete((void*)node);
+	}
+
+	internal static unsafe std.hh* MakeIterator(std.hh* iterator, std.hk* node, std.hd* list)
+	{
+		*(std.hk**)iterator = node;
+		return iterator;
+	}
+
+	internal static unsafe void FreeBoolArray(bh* holder)
+	{
+		bool* values = *(bool**)holder;
+		if (values != null)
+		{
+			bvq((void*)values);
+		}
+	}
+
+	internal static unsafe void FreeNozzleSubPartArray(gn* holder)
+	{
+		AcPpDb3dNozzleSubPart** subParts = *(AcPpDb3dNozzleSubPart***)holder;
+		if (subParts != null)
+		{
+			bvq((void*)subParts);
+		}
+	}
+
+	internal static unsafe void DeleteReconnectInfoPointer(gq* holder)
+	{
+		AcPp3dReconnectInfo* info = *(AcPp3dReconnectInfo**)holder;
+		if (info != null)
+		{
+			bhs(info, 3u);
+		}
+	}
+
+	internal static unsafe void DestroyRange(std.he* first, std.he* last, std.hl* allocator)
+	{
+	}
+
+	internal static unsafe std.hk* AllocateNodes(ulong count, std.hk* unused)
+	{
+		void* memory = null;
+		if (count != 0ul)
+		{
+			if (count > 288230376151711743ul || (memory = @new(count * 64ul)) == null)
+			{
+				bxw();
+				return null;
+			}
+		}
+		return (std.hk*)memory;
+	}
+
+	internal static unsafe void DestroyNodeHolder(gp* holder)
+	{
+		bgw(holder);
+	}
+
+	internal static unsafe std.he* MoveNodes(std.he* first, std.he* last, std.he* destination, std.hl* allocator)
+	{
+		std._Nonscalar_ptr_iterator_tag tag = default(std._Nonscalar_ptr_iterator_tag);
+		return bid(first, last, destination, allocator, tag);
+	}
+
+	internal static unsafe Acad.ErrorStatus OpenEquipment(AcPpDb3dEquipment** obj, AcDbObjectId id, AcDb.OpenMode mode, [MarshalAs(UnmanagedType.U1)] bool openErased)
+	{
+		return acdbOpenObject((AcDbObject**)obj, id, mode, openErased, cez());
+	}
+
+	internal static void InitializePi7()
+	{
+		aed = Math.Atan(1d) * 4d;
+	}
+
+	internal static void InitializePi8()
+	{
+		aem = Math.Atan(1d) * 4d;
+	}
+
+	internal static unsafe void DeleteObjectIdArrayPointer(ew* holder)
+	{
+		ax* array = *(ax**)holder;
+		if (array != null)
+		{
+			bin(array, 3u);
+		}
+	}
+
+	internal static void InitializePi9()
+	{
+		aer = Math.Atan(1d) * 4d;
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static bool acppShowPlantXrefLocationWarningDialog()
+	{
+		return TaskDialogs.ShowPlantXrefLocationWarningDialog();
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static bool acppShowPlantXrefMovedWarningDialog()
+	{
+		return TaskDialogs.ShowPlantXrefMovedWarningDialog();
+	}
+
+	internal static unsafe void acppShowImperialMetricConnectionHasBeenMadeDlgDialog()
+	{
+		TaskDialogs.ShowImperialMetricConnectionHasBeenMadeDlg();
+	}
+
+	internal static unsafe void DestroySet(std.fi* set)
+	{
+		bis(set);
+	}
+
+	internal static unsafe void* DeleteWString(std.aw* text, uint flags)
+	{
+		ays(text, true, 0ul);
+		if ((flags & 1u) != 0u)
+		{
+			delete((void*)text);
+		}
+		return (void*)text;
+	}
+
+	internal static void InitializePi10()
+	{
+		afh = Math.Atan(1d) * 4d;
+	}
+
+	internal static void InitializeHalfValue2()
+	{
+		afn = afi * 0.5;
+	}
+
+	internal static void InitializeCopiedValue2()
+	{
+		afs = afi;
+	}
+
+	internal static void InitializeDoubledValue2()
+	{
+		afk = afs * 2d;
+	}
+
+	internal static void InitializeAliasValue2()
+	{
+		afp = afu;
+	}
+
+	internal static unsafe void DestroyShowMenuUtil(Autodesk.ProcessPower.PnP3dSpecUI.c.__l15.ShowMenuUtil* menuUtil)
+	{
+		DestroyMenu(*(HMENU__**)menuUtil);
+	}
+
+	internal static void InitializePi11()
+	{
+		agg = Math.Atan(1d) * 4d;
+	}
+
+	internal static unsafe void DestroyEntity(AcDbEntity* entity)
+	{
+		clz((AcDbObject*)entity);
+	}
+
+	internal static void InitializePi12()
+	{
+		ain = Math.Atan(1d) * 4d;
+	}
+
+	internal static unsafe void DestroyCompassManagerStandardMode(AcPp3dCompassManagerStandardMode* manager)
+	{
+		bjo(manager);
+	}
+
+	internal static unsafe uint DraggerSetAttributes(AcPp3dEquipmentNozzleMoveCmd.Dragger* dragger, AcGiDrawableTraits* traits)
+	{
+		return cma((AcDbObject*)dragger, traits) | 68u;
+	}
+
+	internal static unsafe int DraggerWorldDraw(AcPp3dEquipmentNozzleMoveCmd.Dragger* dragger, AcGiWorldDraw* worldDraw)
+	{
+		return 1;
+	}
+
+	internal static unsafe void DraggerViewportDraw(AcPp3dEquipmentNozzleMoveCmd.Dragger* dragger, AcGiViewportDraw* viewportDraw)
+	{
+	}
+
+	internal static unsafe int GetNozzleMoveCmdResult(AcPp3dEquipmentNozzleMoveCmd* command)
+	{
+		return 1;
+	}
+
+	[DebuggerStepThrough]
+	[SecuritySafeCritical]
+	internal static unsafe it* ConstructEquipmentTypeRoot(it* root)
+	{
+		IntPtr handle = (IntPtr)GCHandle.Alloc(null);
+		*(void**)root = handle.ToPointer();
+		return root;
+	}
+
+	[DebuggerStepThrough]
+	[SecurityCritical]
+	internal static unsafe void DestroyEquipmentTypeRoot(it* root)
+	{
+		GCHandle handle = (GCHandle)new IntPtr(*(void**)root);
+		handle.Free();
+		*(void**)root = null;
+	}
+
+	[DebuggerStepThrough]
+	[SecurityCritical]
+	internal static unsafe it* AssignEquipmentTypeRoot(it* root, EquipmentType equipmentType)
+	{
+		GCHandle handle = (GCHandle)new IntPtr(*(void**)root);
+		handle.Target = equipmentType;
+		return root;
+	}
+
+	[SecuritySafeCritical]
+	internal static unsafe EquipmentType GetEquipmentType(it* root)
+	{
+		GCHandle handle = (GCHandle)new IntPtr(*(void**)root);
+		return (EquipmentType)handle.Target;
+	}
+
+	[DebuggerStepThrough]
+	[SecuritySafeCritical]
+	internal static unsafe iu* ConstructUpdateParameterRoot(iu* root)
+	{
+		IntPtr handle = (IntPtr)GCHandle.Alloc(null);
+		*(void**)root = handle.ToPointer();
+		return root;
+	}
+
+	[DebuggerStepThrough]
+	[SecurityCritical]
+	internal static unsafe void DestroyUpdateParameterRoot(iu* root)
+	{
+		GCHandle handle = (GCHandle)new IntPtr(*(void**)root);
+		handle.Free();
+		*(void**)root = null;
+	}
+
+	[SecurityCritical]
+	[DebuggerStepThrough]
+	internal static unsafe iu* AssignUpdateParameterRoot(iu* root, UpdateParameterDelegate callback)
+	{
+		GCHandle handle = (GCHandle)new IntPtr(*(void**)root);
+		handle.Target = callback;
+		return root;
+	}
+
+	[SecuritySafeCritical]
+	internal static unsafe UpdateParameterDelegate GetUpdateParameterDelegate(iu* root)
+	{
+		GCHandle handle = (GCHandle)new IntPtr(*(void**)root);
+		return (UpdateParameterDelegate)handle.Target;
+	}
+
+	internal static unsafe std.iv* GetIterator(std.im* source, std.iv* result)
+	{
+		*(void**)result = *(void**)source;
+		return result;
+	}
+
+	internal static unsafe void DestroyTree(std.ia* tree)
+	{
+		bmc(tree);
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static unsafe bool IteratorsEqual(std.hx* left, std.hx* right)
+	{
+		return *(void**)left == *(void**)right;
+	}
+
+	internal static unsafe std.ik* GetIterator(std.ie* source, std.ik* result)
+	{
+		*(void**)result = *(void**)source;
+		return result;
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static unsafe bool IteratorsEqual(std.hy* left, std.hy* right)
+	{
+		return *(void**)left == *(void**)right;
+	}
+
+	internal static unsafe void DestroyStringNode(std.iy* node)
+	{
+		bxg((AcString*)node);
+	}
+
+	internal static unsafe void FreeNodePointer(std.io* holder)
+	{
+		delete(*(void**)holder);
+	}
+
+	internal static unsafe void FreeNodePointer(std.ig* holder)
+	{
+		delete(*(void**)holder);
+	}
+
+	internal static unsafe void FreeNode(std.iq* allocator, std.jc* node)
+	{
+		delete((void*)node);
+	}
+
+	internal static unsafe void FreeNode(std.ii* allocator, std.jf* node)
+	{
+		delete((void*)node);
+	}
+
+	internal static unsafe std.ib* MakeIterator(std.ib* iterator, std.jc* node, std.ir* list)
+	{
+		*(std.jc**)iterator = node;
+		return iterator;
+	}
+
+	internal static unsafe std.il* MakeIterator(std.il* iterator, std.jf* node, std.ij* list)
+	{
+		*(std.jf**)iterator = node;
+		return iterator;
+	}
+
+	internal static unsafe void FreeDoubleArray(bi* holder)
+	{
+		double* values = *(double**)holder;
+		if (values != null)
+		{
+			bvq((void*)values);
+		}
+	}
+
+	internal static unsafe void FreeDimDataArray(bk* holder)
+	{
+		AcDbDimData** dimData = *(AcDbDimData***)holder;
+		if (dimData != null)
+		{
+			bvq((void*)dimData);
+		}
+	}
+
+	internal static unsafe void ReleaseNodePointer(std.jg* allocator, std.jf** node)
+	{
+	}
+
+	internal static unsafe std.jc* AllocateNodes(ulong count, std.jc* unused)
+	{
+		void* memory = null;
+		if (count != 0ul)
+		{
+			if (count > 384307168202282325ul || (memory = @new(count * 48ul)) == null)
+			{
+				bxw();
+				return null;
+			}
+		}
+		return (std.jc*)memory;
+	}
+
+	internal static unsafe std.jf* AllocateNodes(ulong count, std.jf* unused)
+	{
+		void* memory = null;
+		if (count != 0ul)
+		{
+			if (count > 192153584101141162ul || (memory = @new(count * 96ul)) == null)
+			{
+				bxw();
+				return null;
+			}
+		}
+		return (std.jf*)memory;
+	}
+
+	internal static unsafe void DestroyIteratorBase(std._Iterator_base12* iterator)
+	{
+	}
+
+	internal static void InitializePi13()
+	{
+		akk = Math.Atan(1d) * 4d;
+	}
+
+	internal static unsafe void DestroyEmptyContainer(std.jr* container)
+	{
+	}
+
+	internal static unsafe void DestroyContainerBase(std.jq* container)
+	{
+		cmc((std._Container_base12*)container);
+	}
+
+	internal static unsafe void FreeContainerProxy(std.jp* container)
+	{
+		cmd((std._Container_base12*)container);
+		delete(*(void**)container);
+		*(void**)container = null;
+	}
+
+	internal static void InitializePi14()
+	{
+		all = Math.Atan(1d) * 4d;
+	}
+
+	internal static void InitializeHalfValue3()
+	{
+		alv = alm * 0.5;
+	}
+
+	internal static void InitializeCopiedValue3()
+	{
+		ama = alm;
+	}
+
+	internal static void InitializeDoubledValue3()
+	{
+		alp = ama * 2d;
+	}
+
+	internal static void InitializeAliasValue3()
+	{
+		alx = amc;
+	}
+
+	internal static void InitializePi15()
+	{
+		anp = Math.Atan(1d) * 4d;
+	}
+
+	internal static unsafe void DestroyCompassManagerAutoShow(AcPp3dCompassManagerAutoShow* manager)
+	{
+		ckz(*(void**)manager);
+	}
+
+	internal static void InvokeEquipmentCommand(string member)
+	{
+		UIWrapper.initialize();
+		if (UIWrapper.equipmentUICommands != null)
+		{
+			try
+			{
+				UIWrapper.equipmentUICommands.InvokeMember(member, BindingFlags.Static | BindingFlags.Public | BindingFlags.InvokeMethod, null, null, null);
+			}
+			catch (Exception)
+			{
+			}
+		}
+	}
+
+	internal static void createEquipmentUI()
+	{
+		Module1.InvokeEquipmentCommand("eqCreateUI");
+	}
+
+	internal static void modifyEquipmentUI()
+	{
+		UIWrapper.initialize();
+		bool flag = UIWrapper.equipmentUICommands != null;
+		checked
+		{
+			if (flag)
+			{
+				bool flag2 = UIWrapper.selectEquipmentForModify();
+				if (flag2)
+				{
+					Module1.InvokeEquipmentCommand("eqModifyUI");
+				}
+			}
+		}
+	}
+
+	internal static void convertEquipment()
+	{
+		UIWrapper.initialize();
+		bool flag = UIWrapper.equipmentUICommands != null;
+		checked
+		{
+			if (flag)
+			{
+				bool flag2 = UIWrapper.selectEquipmentForConvert(false);
+				if (flag2)
+				{
+					Module1.InvokeEquipmentCommand("eqConvertUI");
+				}
+			}
+		}
+	}
+
+	internal static void convertEquipmentCLI()
+	{
+		UIWrapper.initialize();
+		bool flag = UIWrapper.equipmentUICommands != null;
+		if (flag)
+		{
+			UIWrapper.selectEquipmentForConvert(true);
+		}
+	}
+
+	internal static void equipmentAttach()
+	{
+		UIWrapper.initialize();
+		bool flag = UIWrapper.equipmentUICommands != null;
+		if (flag)
+		{
+			UIWrapper.selectEquipmentForAttach();
+		}
+	}
+
+	internal static void equipmentDetach()
+	{
+		UIWrapper.initialize();
+		bool flag = UIWrapper.equipmentUICommands != null;
+		if (flag)
+		{
+			UIWrapper.selectEquipmentForDetach();
+		}
+	}
+
+	internal static void createModifyEquipmentCLI()
+	{
+		UIWrapper.initialize();
+		bool flag = UIWrapper.equipmentUICommands != null;
+		if (flag)
+		{
+			Module1.InvokeEquipmentCommand("eqCreateModifyCLI");
+		}
+	}
+
+	internal static void createEquipmentCLI()
+	{
+		UIWrapper.initialize();
+		bool flag = UIWrapper.equipmentUICommands != null;
+		if (flag)
+		{
+			Module1.InvokeEquipmentCommand("eqCreateCLI");
+		}
+	}
+
+	internal static void modifyEquipmentCLI()
+	{
+		UIWrapper.initialize();
+		bool flag = UIWrapper.equipmentUICommands != null;
+		if (flag)
+		{
+			Module1.InvokeEquipmentCommand("eqModifyCLI");
+		}
+	}
+
+	internal static unsafe void acppSetContextMenuFlag([MarshalAs(UnmanagedType.U1)] bool bContextMenuCall)
+	{
+		UIWrapper.initialize();
+		UIWrapper.m_contextMenuCall = bContextMenuCall;
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static bool acppGetContextMenuFlag()
+	{
+		UIWrapper.initialize();
+		return UIWrapper.m_contextMenuCall;
+	}
+
+	internal static unsafe void* DeleteXData(AcPpDb3dXData* xData, uint flags)
+	{
+		bvu(xData);
+		if ((flags & 1u) != 0u)
+		{
+			delete((void*)xData);
+		}
+		return (void*)xData;
+	}
+
+	[SecurityCritical]
+	[DebuggerStepThrough]
+	internal static unsafe void DestroyPartSizeRoot(ki* root)
+	{
+		GCHandle handle = (GCHandle)new IntPtr(*(void**)root);
+		handle.Free();
+		*(void**)root = null;
+	}
+
+	[SecuritySafeCritical]
+	internal static unsafe PartSizeProperties GetPartSizeProperties(ki* root)
+	{
+		GCHandle handle = (GCHandle)new IntPtr(*(void**)root);
+		return (PartSizeProperties)handle.Target;
+	}
+
+	[SecuritySafeCritical]
+	internal static unsafe PartSizeProperties GetPartSizeProperties2(ki* root)
+	{
+		GCHandle handle = (GCHandle)new IntPtr(*(void**)root);
+		return (PartSizeProperties)handle.Target;
+	}
+
+	internal static unsafe void DestroyXDataVector(std.kf* vector)
+	{
+		bps(vector);
+	}
+
+	internal static unsafe void DeleteXDataPointer(std.kg* holder)
+	{
+		AcPpDb3dXData* xData = *(AcPpDb3dXData**)holder;
+		if (xData != null)
+		{
+			bvu(xData);
+			delete((void*)xData);
+		}
+	}
+
+	internal static unsafe std.kb* MakeIntIterator(std.kb* iterator, int* value, std._Container_base0* vector)
+	{
+		*(int**)iterator = value;
+		return iterator;
+	}
+
+	internal static unsafe void DeleteSubentPathPointer(ex* holder)
+	{
+		AcDbFullSubentPath* path = *(AcDbFullSubentPath**)holder;
+		if (path != null)
+		{
+			cmx(path, 3u);
+		}
+	}
+
+	internal static unsafe int CopyName(a.ds* destination, char* source, ulong count)
+	{
+		return wcsncpy_s((char*)destination, 64ul, source, count);
+	}
+
+	internal static void InitializePi16()
+	{
+		aru = Math.Atan(1d) * 4d;
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static unsafe bool canFlipSupport(char* scriptName)
+	{
+		SupportInfo supportInfo = SupportHelper.FindSupportInfo(new string(scriptName));
+		bool result;
+		if (supportInfo == null)
+		{
+			result = true;
+		}
+		else
+		{
+			result = supportInfo.CanFlip;
+		}
+		return result;
+	}
+
+	internal static unsafe void DestroySupportAddCmd(AcPp3dSupportAddCmd* command)
+	{
+		cok((AcPp3dFittingAddCmd*)command);
+	}
+
+	internal static void InitializePi17()
+	{
+		asq = Math.Atan(1d) * 4d;
+	}
+
+	internal static void InitializePi18()
+	{
+		atc = Math.Atan(1d) * 4d;
+	}
+}

@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+namespace Autodesk.ProcessPower.PnP3dEquipment
+{
+  public class EquipmentPrimitives : Dictionary<string, CategoryInfo>
+  {
+    private static EquipmentPrimitives s_Primitives = null;
+    private EquipmentPrimitives() { } 
+  }
+}

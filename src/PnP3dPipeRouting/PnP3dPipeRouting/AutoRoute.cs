@@ -1,0 +1,53 @@
+using Autodesk.AutoCAD.Runtime;
+using Autodesk.ProcessPower.PnP3dObjects;
+using System;
+using System.Runtime.InteropServices;
+
+namespace Autodesk.ProcessPower.PnP3dPipeRouting
+{
+	[Wrapper("AcPp3dAutoRoute")]
+	public class AutoRoute : DisposableWrapper
+	{
+		internal unsafe AcPp3dAutoRoute* GetImpObj()
+		{
+			IntPtr unmanagedObject = base.UnmanagedObject;
+			return (AcPp3dAutoRoute*)(void*)unmanagedObject;
+		}
+
+		protected internal AutoRoute(IntPtr unmanagedPointer, [MarshalAs(UnmanagedType.U1)] bool autoDelete)
+			: base(unmanagedPointer, autoDelete)
+		{
+		}
+
+		public unsafe int PathCount
+		{
+			get
+			{
+				return Module1.crz(GetImpObj());
+			}
+		}
+
+		public unsafe int CurrentPath
+		{
+			get
+			{
+				return Module1.csa(GetImpObj());
+			}
+			set
+			{
+				Module1.csb(GetImpObj(), value);
+			}
+		}
+
+		public unsafe void Preview()
+		{
+			Module1.csc(GetImpObj());
+		}
+
+		public unsafe void EndPreview()
+		{
+			Module1.csd(GetImpObj());
+		}
+	}
+
+}

@@ -1,0 +1,242 @@
+using Autodesk.AutoCAD.Runtime;
+using Autodesk.ProcessPower.PnP3dObjects;
+using System;
+using System.Runtime.InteropServices;
+
+namespace Autodesk.ProcessPower.PnP3dPipeRouting
+{
+	[Wrapper("AcPp3dBranchPart")]
+	public class BranchWrapper : Autodesk.AutoCAD.DatabaseServices.Entity
+	{
+		public enum EPartType
+		{
+			ePartPipe = 0,
+			ePartElbow = 1,
+			ePartElbowStraightSide = 2,
+			ePartTee = 3,
+			ePartEccReducer = 4,
+			ePartBlindFlange = 5,
+			ePartAsset = 6
+		}
+
+		public enum EBranchType
+		{
+			eBranchAsset = 0,
+			eBranchOlet = 1,
+			eBranchStubin = 2,
+			eBranchAssetOlet = 3,
+			eBranchNone = 4
+		}
+
+		private Autodesk.AutoCAD.DatabaseServices.ObjectId m_LastId;
+
+		internal unsafe AcPp3dBranchPart* GetImpObj()
+		{
+			IntPtr unmanagedObject = base.UnmanagedObject;
+			return (AcPp3dBranchPart*)(void*)unmanagedObject;
+		}
+
+		protected internal BranchWrapper(IntPtr unmanagedPointer, [MarshalAs(UnmanagedType.U1)] bool autoDelete)
+			: base(unmanagedPointer, autoDelete)
+		{
+			Autodesk.AutoCAD.DatabaseServices.ObjectId value = Autodesk.AutoCAD.DatabaseServices.ObjectId.Null;
+			m_LastId = value;
+		}
+
+		public unsafe EPartType PartType
+		{
+			get
+			{
+				switch (Module1.cua(GetImpObj()))
+				{
+				case AcPp3dBranchPart.EPartType.ePartPipe:
+					return EPartType.ePartPipe;
+				case AcPp3dBranchPart.EPartType.ePartElbow:
+					return EPartType.ePartElbow;
+				case AcPp3dBranchPart.EPartType.ePartElbowStraightSide:
+					return EPartType.ePartElbowStraightSide;
+				case AcPp3dBranchPart.EPartType.ePartTee:
+					return EPartType.ePartTee;
+				case AcPp3dBranchPart.EPartType.ePartEccReducer:
+					return EPartType.ePartEccReducer;
+				case AcPp3dBranchPart.EPartType.ePartBlindFlange:
+					return EPartType.ePartBlindFlange;
+				case AcPp3dBranchPart.EPartType.ePartAsset:
+					return EPartType.ePartAsset;
+				default:
+					throw new System.Exception();
+				}
+			}
+		}
+
+		public unsafe Autodesk.ProcessPower.PnP3dObjects.Port PartPort
+		{
+			get
+			{
+				AcPp3dPort* ptr = (AcPp3dPort*)Module1.@new(8uL);
+				bool flag = false;
+				AcPp3dPort* ptr2;
+				try
+				{
+					if (ptr != null)
+					{
+						*(long*)ptr = 0L;
+						ptr2 = Module1.bwp(ptr, Module1.cub(GetImpObj()));
+						flag = true;
+					}
+					else
+					{
+						ptr2 = null;
+						flag = true;
+					}
+				}
+				finally
+				{
+					if (!flag)
+					{
+						Module1.delete(ptr);
+					}
+				}
+				IntPtr unmanagedPointer = new IntPtr(ptr2);
+				return (Autodesk.ProcessPower.PnP3dObjects.Port)Create(typeof(Autodesk.ProcessPower.PnP3dObjects.Port), unmanagedPointer, true);
+			}
+		}
+
+		public unsafe double PartOuterDiameter
+		{
+			get
+			{
+				return Module1.cuc(GetImpObj());
+			}
+		}
+
+		public unsafe int BranchCount
+		{
+			get
+			{
+				return Module1.cue(GetImpObj());
+			}
+		}
+
+		public unsafe int CurrentBranch
+		{
+			get
+			{
+				return Module1.cuf(GetImpObj());
+			}
+			set
+			{
+				if (!Module1.cug(GetImpObj(), value))
+				{
+					throw new System.Exception();
+				}
+			}
+		}
+
+		public unsafe EBranchType BranchType
+		{
+			get
+			{
+				switch (Module1.cuo(GetImpObj()))
+				{
+				case AcPp3dBranchItem.EBranchType.eBranchAsset:
+					return EBranchType.eBranchAsset;
+				case AcPp3dBranchItem.EBranchType.eBranchOlet:
+					return EBranchType.eBranchOlet;
+				case AcPp3dBranchItem.EBranchType.eBranchStubin:
+					return EBranchType.eBranchStubin;
+				case AcPp3dBranchItem.EBranchType.eBranchAssetOlet:
+					return EBranchType.eBranchAssetOlet;
+				case AcPp3dBranchItem.EBranchType.eBranchNone:
+					return EBranchType.eBranchNone;
+				default:
+					throw new System.Exception();
+				}
+			}
+		}
+
+		public unsafe Autodesk.ProcessPower.PnP3dObjects.Port BranchEndPort
+		{
+			get
+			{
+				AcPp3dPort* ptr = (AcPp3dPort*)Module1.@new(8uL);
+				bool flag = false;
+				AcPp3dPort* ptr2;
+				try
+				{
+					if (ptr != null)
+					{
+						*(long*)ptr = 0L;
+						ptr2 = Module1.bwp(ptr, Module1.cuk(GetImpObj()));
+						flag = true;
+					}
+					else
+					{
+						ptr2 = null;
+						flag = true;
+					}
+				}
+				finally
+				{
+					if (!flag)
+					{
+						Module1.delete(ptr);
+					}
+				}
+				IntPtr unmanagedPointer = new IntPtr(ptr2);
+				return (Autodesk.ProcessPower.PnP3dObjects.Port)Create(typeof(Autodesk.ProcessPower.PnP3dObjects.Port), unmanagedPointer, true);
+			}
+		}
+
+		public unsafe Autodesk.ProcessPower.PnP3dObjects.Port BranchDynamicPort
+		{
+			get
+			{
+				AcPp3dPort* ptr = (AcPp3dPort*)Module1.@new(8uL);
+				bool flag = false;
+				AcPp3dPort* ptr2;
+				try
+				{
+					if (ptr != null)
+					{
+						*(long*)ptr = 0L;
+						ptr2 = Module1.bwp(ptr, Module1.cun(GetImpObj()));
+						flag = true;
+					}
+					else
+					{
+						ptr2 = null;
+						flag = true;
+					}
+				}
+				finally
+				{
+					if (!flag)
+					{
+						Module1.delete(ptr);
+					}
+				}
+				IntPtr unmanagedPointer = new IntPtr(ptr2);
+				return (Autodesk.ProcessPower.PnP3dObjects.Port)Create(typeof(Autodesk.ProcessPower.PnP3dObjects.Port), unmanagedPointer, true);
+			}
+		}
+
+		public unsafe bool CanRotate
+		{
+			[return: MarshalAs(UnmanagedType.U1)]
+			get
+			{
+				return Module1.cui(GetImpObj());
+			}
+		}
+
+		public Autodesk.AutoCAD.DatabaseServices.ObjectId LastCreatedId
+		{
+			get
+			{
+				return m_LastId;
+			}
+		}
+	}
+
+}

@@ -1,0 +1,111 @@
+using Autodesk.AutoCAD.Runtime;
+using Autodesk.ProcessPower.PnP3dObjects;
+using System;
+using System.Runtime.InteropServices;
+
+namespace Autodesk.ProcessPower.PnP3dPipeRouting
+{
+	[Wrapper("AcPp3dJoint")]
+	public class ConnectorWrapper : Connector
+	{
+		private Pair m_FirstPort;
+
+		private Pair m_LastPort;
+
+		internal unsafe AcPp3dJoint* GetImpObj()
+		{
+			IntPtr unmanagedObject = base.UnmanagedObject;
+			return (AcPp3dJoint*)(void*)unmanagedObject;
+		}
+
+		protected internal ConnectorWrapper(IntPtr unmanagedPointer, [MarshalAs(UnmanagedType.U1)] bool autoDelete)
+			: base(unmanagedPointer, autoDelete)
+		{
+			m_FirstPort = null;
+			m_LastPort = null;
+		}
+
+		public override unsafe double SlopeTolerance
+		{
+			get
+			{
+				return Module1.ctn((AcPp3dRoutePath*)GetImpObj());
+			}
+			set
+			{
+				Module1.cto((AcPp3dRoutePath*)GetImpObj(), value);
+			}
+		}
+
+		public override unsafe double OffsetTolerance
+		{
+			get
+			{
+				return Module1.ctp((AcPp3dRoutePath*)GetImpObj());
+			}
+			set
+			{
+				Module1.ctq((AcPp3dRoutePath*)GetImpObj(), value);
+			}
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public override unsafe bool GetOverrideLastPort()
+		{
+			return Module1.ctk((AcPp3dRoutePath*)GetImpObj());
+		}
+
+		public override unsafe void ClearOverrideLastPort()
+		{
+			Module1.ctl((AcPp3dRoutePath*)GetImpObj());
+		}
+
+		public virtual unsafe string Spec
+		{
+			get
+			{
+				return new string(Module1.csy(GetImpObj()));
+			}
+		}
+
+		public virtual unsafe bool Connected
+		{
+			[return: MarshalAs(UnmanagedType.U1)]
+			get
+			{
+				return Module1.cta(GetImpObj());
+			}
+		}
+
+		public virtual unsafe string JointName
+		{
+			get
+			{
+				return new string(Module1.ctb(GetImpObj()));
+			}
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public static unsafe bool HasConnection(PartSizeProperties part1, Autodesk.ProcessPower.PnP3dObjects.Port port1, PartSizeProperties part2, Autodesk.ProcessPower.PnP3dObjects.Port port2)
+		{
+			return Module1.ctd((AcPp3dPartSizeProperties*)(void*)((DisposableWrapper)part1).UnmanagedObject, (AcPp3dPort*)(void*)((DisposableWrapper)port1).UnmanagedObject, (AcPp3dPartSizeProperties*)(void*)((DisposableWrapper)part2).UnmanagedObject, (AcPp3dPort*)(void*)((DisposableWrapper)port2).UnmanagedObject);
+		}
+
+		public Pair FirstCreatedPort
+		{
+			get
+			{
+				return m_FirstPort;
+			}
+		}
+
+		public Pair LastCreatedPort
+		{
+			get
+			{
+				return m_LastPort;
+			}
+		}
+	}
+
+}

@@ -1,0 +1,150 @@
+using Autodesk.AutoCAD.Runtime;
+using Autodesk.ProcessPower.PnP3dObjects;
+using System;
+using System.Runtime.InteropServices;
+
+namespace Autodesk.ProcessPower.PnP3dPipeRouting
+{
+	[Wrapper("AcPp3dElbowSpec")]
+	public partial class ElbowPart : DisposableWrapper
+	{
+		internal unsafe AcPp3dElbowSpec* GetImpObj()
+		{
+			IntPtr unmanagedObject = base.UnmanagedObject;
+			return (AcPp3dElbowSpec*)(void*)unmanagedObject;
+		}
+
+		protected internal ElbowPart(IntPtr unmanagedPointer, [MarshalAs(UnmanagedType.U1)] bool autoDelete)
+			: base(unmanagedPointer, autoDelete)
+		{
+		}
+
+		public unsafe double Angle
+		{
+			get
+			{
+				return Module1.cuy(GetImpObj());
+			}
+		}
+
+		public unsafe double OuterDiameter
+		{
+			get
+			{
+				return Module1.cuz(GetImpObj());
+			}
+		}
+
+		public unsafe Autodesk.ProcessPower.PnP3dObjects.Port StartPort
+		{
+			get
+			{
+				AcPp3dPort* ptr = (AcPp3dPort*)Module1.@new(8uL);
+				bool flag = false;
+				AcPp3dPort* ptr2;
+				try
+				{
+					if (ptr != null)
+					{
+						*(long*)ptr = 0L;
+						ptr2 = Module1.bwp(ptr, Module1.cvb(GetImpObj()));
+						flag = true;
+					}
+					else
+					{
+						ptr2 = null;
+						flag = true;
+					}
+				}
+				finally
+				{
+					if (!flag)
+					{
+						Module1.delete(ptr);
+					}
+				}
+				IntPtr unmanagedPointer = new IntPtr(ptr2);
+				return (Autodesk.ProcessPower.PnP3dObjects.Port)Create(typeof(Autodesk.ProcessPower.PnP3dObjects.Port), unmanagedPointer, true);
+			}
+		}
+
+		public unsafe Autodesk.ProcessPower.PnP3dObjects.Port EndPort
+		{
+			get
+			{
+				AcPp3dPort* ptr = (AcPp3dPort*)Module1.@new(8uL);
+				bool flag = false;
+				AcPp3dPort* ptr2;
+				try
+				{
+					if (ptr != null)
+					{
+						*(long*)ptr = 0L;
+						ptr2 = Module1.bwp(ptr, Module1.cvc(GetImpObj()));
+						flag = true;
+					}
+					else
+					{
+						ptr2 = null;
+						flag = true;
+					}
+				}
+				finally
+				{
+					if (!flag)
+					{
+						Module1.delete(ptr);
+					}
+				}
+				IntPtr unmanagedPointer = new IntPtr(ptr2);
+				return (Autodesk.ProcessPower.PnP3dObjects.Port)Create(typeof(Autodesk.ProcessPower.PnP3dObjects.Port), unmanagedPointer, true);
+			}
+		}
+
+		public unsafe double Radius
+		{
+			get
+			{
+				return Module1.cve(GetImpObj());
+			}
+		}
+
+		public virtual unsafe bool CanCutback
+		{
+			[return: MarshalAs(UnmanagedType.U1)]
+			get
+			{
+				return Module1.cuw(GetImpObj());
+			}
+		}
+
+		public unsafe bool Asymmetric
+		{
+			[return: MarshalAs(UnmanagedType.U1)]
+			get
+			{
+				return Module1.cvf(GetImpObj());
+			}
+		}
+
+		public unsafe ElbowWrapper CreateElbow()
+		{
+			AcPp3dElbowWrapper* ptr = Module1.cvg(GetImpObj());
+			if (ptr == null)
+			{
+				return null;
+			}
+			IntPtr unmanagedPointer = new IntPtr(ptr);
+			ElbowWrapper elbowWrapper = new ElbowWrapper(unmanagedPointer, true);
+			elbowWrapper.PartSizeProperties = PartSizeProperties;
+			return elbowWrapper;
+		}
+
+		public unsafe CutbackElbow CreateCutbackElbow(double angle)
+		{
+			AcPp3dElbowCutback* value = Module1.cvh(GetImpObj(), angle);
+			return new CutbackElbow(new IntPtr(value), true);
+		}
+	}
+
+}
