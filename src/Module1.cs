@@ -1104,4 +1104,39 @@ internal partial class Module1
 	{
 		atc = Math.Atan(1d) * 4d;
 	}
+
+	internal static unsafe string bdy(uint id)
+	{
+		return LoadResourceString(id);
+	}
+
+	internal static string LoadResourceString(uint id)
+	{
+		if (s_strings == null)
+		{
+			System.Collections.Generic.Dictionary<uint, string> strings = new System.Collections.Generic.Dictionary<uint, string>();
+			using (System.IO.StreamReader reader = new System.IO.StreamReader(typeof(Module1).Assembly.GetManifestResourceStream("PnP3dPipeUI.strings.txt")))
+			{
+				string line;
+				while ((line = reader.ReadLine()) != null)
+				{
+					int tab = line.IndexOf('\t');
+					if (tab > 0)
+					{
+						strings[uint.Parse(line.Substring(0, tab))] = line.Substring(tab + 1);
+					}
+				}
+			}
+			s_strings = strings;
+		}
+		string text;
+		return s_strings.TryGetValue(id, out text) ? text : string.Empty;
+	}
+
+	private static System.Collections.Generic.Dictionary<uint, string> s_strings;
+
+	internal static double ov, tj, uk, xd, zq, ace, aed, aem, aer, afh, agg, ain, akk, all, anp, aru, asq, atc;
+	internal static double xg = Math.PI, afi = Math.PI, alm = Math.PI, ats = Math.PI;
+	internal static double xx, afu, amc;
+	internal static double xq, xv, xk, xs, afn, afs, afk, afp, alv, ama, alp, alx;
 }

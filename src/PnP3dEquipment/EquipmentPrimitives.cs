@@ -6,5 +6,9 @@ namespace Autodesk.ProcessPower.PnP3dEquipment
   {
     private static EquipmentPrimitives s_Primitives = null;
     private EquipmentPrimitives() { } 
+    public static EquipmentPrimitives GetPrimitives()
+    {
+      throw new System.NotImplementedException();
+    }
   }
 }

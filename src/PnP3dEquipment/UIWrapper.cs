@@ -32,6 +32,27 @@ namespace Autodesk.ProcessPower.PnP3dEquipment
     public static bool m_contextMenuCall = false;
     
     public static EquipmentHelper m_EquipmentHelper = null;
+
+    public static void initialize()
+    {
+      throw new NotImplementedException();
+    }
+    public static bool selectEquipmentForModify()
+    {
+      throw new NotImplementedException();
+    }
+    public static bool selectEquipmentForConvert(bool cli)
+    {
+      throw new NotImplementedException();
+    }
+    public static bool selectEquipmentForAttach()
+    {
+      throw new NotImplementedException();
+    }
+    public static bool selectEquipmentForDetach()
+    {
+      throw new NotImplementedException();
+    }
     
     public static DataLinksManager GetDataLinksManager()
     {

@@ -179,6 +179,10 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
     }
     virtual public double Radius
     {
+      get
+      {
+        throw( new System.Exception() );
+      }
       set
       {
         throw( new System.Exception() );

@@ -214,6 +214,10 @@ namespace Autodesk.ProcessPower.PnP3dPipeSupport
         return( m_Parameters );
       }
     }
+    public PartSizeProperties MakePart()
+    {
+      throw new NotImplementedException();
+    }
 
     #endregion
 

@@ -15,6 +15,8 @@ using Autodesk.ProcessPower.PnP3dContentMgd;
 
 namespace Autodesk.ProcessPower.PnP3dPlaceholderUtil
 {
+	using Project = Autodesk.ProcessPower.ProjectManager.Project;
+
 	public partial class PlaceholderType : BaseInfo
 	{
 		protected PropertyList		m_Properties;

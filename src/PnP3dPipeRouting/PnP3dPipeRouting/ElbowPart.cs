@@ -142,7 +142,7 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 
 		public unsafe CutbackElbow CreateCutbackElbow(double angle)
 		{
-			AcPp3dElbowCutback* value = Module1.cvh(GetImpObj(), angle);
+			AcPp3dCutbackElbow* value = Module1.cvh(GetImpObj(), angle);
 			return new CutbackElbow(new IntPtr(value), true);
 		}
 	}

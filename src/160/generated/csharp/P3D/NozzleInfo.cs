@@ -15,6 +15,7 @@ using Autodesk.ProcessPower.P3dObjects;
 using Autodesk.ProcessPower.PartsRepository;
 using Autodesk.ProcessPower.PnPCommonDbx;
 using Autodesk.ProcessPower.PartsRepository.MappingTemplate;
+using PartSizeProperties = Autodesk.ProcessPower.PnP3dObjects.PartSizeProperties;
 
 
 namespace Autodesk.ProcessPower.PnP3dEquipment

@@ -9,6 +9,11 @@ internal partial class Module1
         return isPartPlaceholder(objId, null, false);
     }
 
+    internal static unsafe bool isPartPlaceholder(AcDbObjectId* objId, AcPpDataLinksManager* dlm, bool bCustomPart)
+    {
+        throw new NotImplementedException();
+    }
+
     internal static void InitializePi()
     {
         pi = Math.Atan(1.0) * 4.0;

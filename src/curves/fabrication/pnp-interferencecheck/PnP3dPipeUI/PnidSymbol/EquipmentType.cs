@@ -407,6 +407,20 @@ namespace Autodesk.ProcessPower.PnP3dEquipment
     }
 
     /// <summary>
+    /// Deserialize an object from an XML stream reader.
+    /// </summary>
+    /// <param name="reader">The stream reader to read.</param>
+    /// <returns>The EquipmentType object.</returns>
+    public static EquipmentType FromXmlStreamReader(StreamReader reader)
+    {
+      if (s_serializer == null)
+      {
+        s_serializer = new XmlSerializer(typeof(EquipmentType));
+      }
+      return (EquipmentType)s_serializer.Deserialize(reader);
+    }
+
+    /// <summary>
     /// Derserialize object from XML stream.
     /// </summary>
     /// <param name="stream">The input stream to read.</param>

@@ -1,0 +1,7 @@
+partial class AcPp3dErrorDlg
+{
+    private void InitializeComponent()
+    {
+        throw new System.NotImplementedException();
+    }
+}
