@@ -166,6 +166,11 @@ namespace Autodesk.ProcessPower.DataLinks
       return (int)id.Handle;
     }
 
+    /// <summary>The tag format string of a class (the project's "TagFormat" record), or null.</summary>
+    public string GetTagFormat(string className) =>
+      Autodesk.ProcessPower.PlantInstance.PlantApplication.CurrentProject?.Records
+        .FirstOrDefault(r => r[0] == "TagFormat" && string.Equals(r[1], className, StringComparison.OrdinalIgnoreCase))?[2];
+
     public string GetProperty(ObjectId id, string name) => RowOf((int)id.Handle)?[name]?.ToString();
     public void SetProperty(ObjectId id, string name, string value)
     {

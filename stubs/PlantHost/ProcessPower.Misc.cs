@@ -47,11 +47,50 @@ namespace Autodesk.ProcessPower.PnPCommonDbx
     public string msDelimiter;
   }
 
+  /// <summary>Tag format tools. A format string is fields "[Class.Property]" with literal text between
+  /// them, e.g. "[Nozzle.Prefix]-[Nozzle.Number]"; a class's format is the project's
+  /// "TagFormat &lt;TAB&gt; class &lt;TAB&gt; format" record (DataLinksManager.GetTagFormat).</summary>
   public class FormatToolsUtil
   {
-    public FormatField[] TokenizeValueAgainstFormatString(string format, string value, ObjectId id, bool bForceEvaluate) =>
-      throw new NotImplementedException();
-    public void AssignProperty(string value, string propertyName, ObjectId id) => throw new NotImplementedException();
+    /// <summary>The fields of the format with their delimiters; each field's value is its piece of value,
+    /// or (value empty and bForceEvaluate) the object's current property value.</summary>
+    public FormatField[] TokenizeValueAgainstFormatString(string format, string value, ObjectId id, bool bForceEvaluate)
+    {
+      var fields = new System.Collections.Generic.List<FormatField>();
+      var parts = System.Text.RegularExpressions.Regex.Split(format ?? string.Empty, @"\[([^\]]+)\]");
+      // parts: literal, field, literal, field, ..., literal
+      string rest = value ?? string.Empty;
+      if (rest.StartsWith(parts[0])) rest = rest.Substring(parts[0].Length);
+      for (int i = 1; i < parts.Length; i += 2)
+      {
+        string delimiter = parts[i + 1];
+        int dot = parts[i].IndexOf('.');
+        FormatField f = new FormatField
+        {
+          meSource = FormatSource.Property,
+          msClassOrCategory = dot < 0 ? string.Empty : parts[i].Substring(0, dot),
+          msPropertyName = parts[i].Substring(dot + 1),
+          msDelimiter = delimiter
+        };
+        int end = delimiter.Length == 0 ? -1 : rest.IndexOf(delimiter, StringComparison.Ordinal);
+        if (value != null && value.Length > 0)
+        {
+          f.msValue = end < 0 ? rest : rest.Substring(0, end);
+          rest = end < 0 ? string.Empty : rest.Substring(end + delimiter.Length);
+        }
+        else
+          f.msValue = bForceEvaluate && !id.IsNull ? id.GetObject()?[f.msPropertyName] ?? string.Empty : string.Empty;
+        fields.Add(f);
+      }
+      return fields.ToArray();
+    }
+
+    /// <summary>Writes value into the property ("Class.Property") of the object's data row.</summary>
+    public void AssignProperty(string value, string propertyName, ObjectId id)
+    {
+      DBObject o = id.GetObject() ?? throw new ArgumentException("no such object");
+      o[propertyName.Substring(propertyName.IndexOf('.') + 1)] = value;
+    }
   }
 }
 
