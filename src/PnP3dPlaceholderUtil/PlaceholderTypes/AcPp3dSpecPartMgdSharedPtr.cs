@@ -2,9 +2,11 @@ namespace Autodesk.ProcessPower.PnP3dSpecUI
 {
     partial class AcPp3dSpecPartMgdSharedPtr
     {
-        private void NativeCleanUp()
+        unsafe private void NativeCleanUp()
         {
-            throw new System.NotImplementedException();
+            if (!m_bDetached)
+                Module1.delete(m_nativePtr);
+            m_nativePtr = null;
         }
     }
 }
