@@ -216,7 +216,21 @@ namespace Autodesk.ProcessPower.PnP3dPipeSupport
     }
     public PartSizeProperties MakePart()
     {
-      throw new NotImplementedException();
+      PartSizeProperties props = new PartSizeProperties();
+      props.Name = m_ScriptName;
+      props.Domain = "P3D";
+      props.SetPropValue( "NominalDiameter", m_ND.Value );
+      props.SetPropValue( "NominalUnit", m_ND.Units );
+      props.SetPropValue( "MatchingPipeOd", m_OD );
+      props.SetPropValue( "PortCount", m_PortQty );
+      if( null != m_Parameters )
+      {
+        foreach( ParameterInfo pi in m_Parameters )
+        {
+          props.SetPropValue( pi.Name, pi.Value );
+        }
+      }
+      return( props );
     }
 
     #endregion

@@ -53,6 +53,7 @@ namespace Autodesk.ProcessPower.PnP3dContentMgd
     public static double FindMatchingPipeOD(NominalDiameter nd, Units unit)
     {
       double od = nd.Value;
+      PnP3dContentManager.getContentManager(); // the content's PipeOD rows
       if (nd.Units != null && s_pipeOD.TryGetValue(nd.Units, out var table) && table.TryGetValue(nd.Value, out double v)) od = v;
       return od * NominalDiameter.GetScale(nd.EUnits, unit);
     }
