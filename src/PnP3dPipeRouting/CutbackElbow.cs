@@ -4,9 +4,16 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 {
   public partial class CutbackElbow
   {
-    public ElbowWrapper CreateElbow()
+    public unsafe ElbowWrapper CreateElbow()
     {
-      throw new NotImplementedException();
+      AcPp3dElbowWrapper* impObj = AcPp3dCutbackElbowMgd.CreateElbow(GetImpObj());
+      if (null == impObj)
+      {
+        return null;
+      }
+      ElbowWrapper obj = new ElbowWrapper(new IntPtr(impObj), true);
+      obj.PartSizeProperties = m_Props;
+      return obj;
     }
   }
 }

@@ -33,9 +33,10 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
     internal static unsafe double GetAngle(AcPp3dCutbackElbow* p) => p->m_angle;
     internal static unsafe double GetOuterDiameter(AcPp3dCutbackElbow* p) => p->m_outerDiameter;
 
-    /// <summary>A new elbow of the cutback's angle and radius.</summary>
+    /// <summary>A new elbow of the cutback's angle and radius; null when there is no cutback (the spec could not make it).</summary>
     internal static unsafe AcPp3dElbowWrapper* CreateElbow(AcPp3dCutbackElbow* p)
     {
+      if (p == null) return null;
       AcPp3dElbowWrapper* e = (AcPp3dElbowWrapper*)Module1.@new((ulong)sizeof(AcPp3dElbowWrapper));
       e->m_props = p->m_props;
       e->m_angle = p->m_angle;

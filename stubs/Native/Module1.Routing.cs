@@ -107,6 +107,7 @@ internal partial class Module1
   internal static unsafe double cve(AcPp3dElbowSpec* p) => p->m_radius;
   internal static unsafe bool cuw(AcPp3dElbowSpec* p) => p->m_canCutback;
   internal static unsafe bool cvf(AcPp3dElbowSpec* p) => p->m_asymmetric;
+  internal static unsafe AcPp3dPartSizeProperties* cva(AcPp3dElbowSpec* p) => p->m_props;
 
   /// <summary>A new elbow of the spec's angle and radius.</summary>
   internal static unsafe AcPp3dElbowWrapper* cvg(AcPp3dElbowSpec* p)

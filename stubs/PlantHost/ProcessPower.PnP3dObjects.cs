@@ -68,8 +68,12 @@ namespace Autodesk.ProcessPower.PnP3dObjects
     PartSizeProperties m_props;
     public virtual PartSizeProperties PartSizeProperties { get => m_props; set => m_props = value; }
     /// <summary>Adds the part to the line group in the working drawing and returns its id.</summary>
-    public virtual ObjectId Append(int lineGroupId) => throw new UnableToAppendException();
+    public virtual ObjectId Append(int lineGroupId) => (Database.WorkingDatabase ?? throw new UnableToAppendException())
+      .Add(new PipeInlineAssetPart { ["LineGroupId"] = lineGroupId.ToString(), ["PartFamilyLongDesc"] = PartSizeProperties?.Name });
   }
+
+  /// <summary>An inline asset (elbow, reducer, ...) of a line group in the drawing; data LineGroupId, PartFamilyLongDesc.</summary>
+  public class PipeInlineAssetPart : Entity { }
 
   public abstract class Connector : DisposableWrapper
   {

@@ -4,9 +4,9 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 {
 	public partial class ElbowPart
 	{
-		public PartSizeProperties PartSizeProperties
+		public unsafe PartSizeProperties PartSizeProperties
 		{
-			get { throw new System.NotImplementedException(); }
+			get { return PartSizeProperties.FromUnmanaged(new System.IntPtr(Module1.cva(GetImpObj()))); }
 		}
 	}
 }
