@@ -1,12 +1,18 @@
+using System;
 using Autodesk.ProcessPower.DataObjects;
 
 namespace Autodesk.ProcessPower.PnP3dPlaceholderUtil
 {
 	public partial class PlaceholderType
 	{
-		static bool RowContains(PnPRow row, string text)
+		// True when the part row's spec name contains text, ignoring case.
+		internal static bool RowContains(PnPRow row, string text)
 		{
-			throw new System.NotImplementedException();
+			object spec = (row == null) ? null : row["Spec"];
+			if (spec == null)
+				return false;
+
+			return spec.ToString().IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0;
 		}
 	}
 }

@@ -126,11 +126,11 @@ namespace Autodesk.ProcessPower.PnP3dPlaceholderUtil
 			{
 				return false;
 			}
-			if (!System.IO.File.Exists(pipingProject.SpecSheetsDirectory + "\\PlaceHolder Metric.pspc"))
+			if (!System.IO.File.Exists(System.IO.Path.Combine(pipingProject.SpecSheetsDirectory, "PlaceHolder Metric.pspc")))
 			{
 				return false;
 			}
-            return System.IO.File.Exists(pipingProject.SpecSheetsDirectory + "\\PlaceHolder Imperial.pspc");
+            return System.IO.File.Exists(System.IO.Path.Combine(pipingProject.SpecSheetsDirectory, "PlaceHolder Imperial.pspc"));
 		}
 	}
 

@@ -72,14 +72,19 @@ namespace Autodesk.ProcessPower.PnP3dPlaceholderUtil
 {
   public partial class PlaceholderType
   {
-    /// <summary>The native data links manager of the current project's Piping part (null without a project).</summary>
+    static unsafe AcPpDataLinksManager* s_dlm;
+
+    /// <summary>The native data links manager of the current project's Piping part (null without a project).
+    /// One native manager is kept; it is re-bound when the project changes.</summary>
     static unsafe AcPpDataLinksManager* getDataLinkManager()
     {
       var part = Autodesk.ProcessPower.PlantInstance.PlantApplication.ProjectPart("Piping");
       if (part == null) return null;
-      AcPpDataLinksManager* dlm = (AcPpDataLinksManager*)Module1.@new((ulong)sizeof(AcPpDataLinksManager));
-      dlm->m_peer = System.Runtime.InteropServices.GCHandle.ToIntPtr(System.Runtime.InteropServices.GCHandle.Alloc(part.DataLinksManager));
-      return dlm;
+      if (s_dlm == null) s_dlm = (AcPpDataLinksManager*)Module1.@new((ulong)sizeof(AcPpDataLinksManager));
+      else if (System.Runtime.InteropServices.GCHandle.FromIntPtr(s_dlm->m_peer).Target == part.DataLinksManager) return s_dlm;
+      else System.Runtime.InteropServices.GCHandle.FromIntPtr(s_dlm->m_peer).Free();
+      s_dlm->m_peer = System.Runtime.InteropServices.GCHandle.ToIntPtr(System.Runtime.InteropServices.GCHandle.Alloc(part.DataLinksManager));
+      return s_dlm;
     }
   }
 }

@@ -2,6 +2,7 @@
 // manager that ties drawing objects to their property rows. Plain stand-in, not Plant 3D.
 // A drawing object is a linked Plant object when its data holds "PnPClassName"; its row id is its
 // handle and the row's values are the object's data, so the drawing file keeps them.
+// A part's "Spec" value names the spec it came from; its "LineGroupId" value is its line group's row id.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
