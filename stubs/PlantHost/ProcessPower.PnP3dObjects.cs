@@ -91,6 +91,24 @@ namespace Autodesk.ProcessPower.PnP3dObjects
   {
     /// <summary>True while a routing command runs.</summary>
     public static bool IsActive { get; private set; }
+
+    /// <summary>Routes from the start port with those Plant 3D properties: asks for the next point and adds to
+    /// the working drawing one pipe (class Pipe, ports S1 and S2 carrying the properties) from the port to it.</summary>
+    public static ObjectId Run(Port startPort, IDictionary<string, string> properties)
+    {
+      IsActive = true;
+      try
+      {
+        var next = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument.Editor.GetPoint("\nSpecify next point:");
+        if (next.Status != Autodesk.AutoCAD.EditorInput.PromptStatus.OK) return ObjectId.Null;
+        Vector3d along = (next.Value - startPort.Position).GetNormal();
+        PlantPortPart pipe = new PlantPortPart { ["PnPClassName"] = "Pipe" };
+        pipe.AddPort("S1", startPort.Position, -along, properties);
+        pipe.AddPort("S2", next.Value, along, properties);
+        return Database.WorkingDatabase.Add(pipe);
+      }
+      finally { IsActive = false; }
+    }
   }
 
   public class UnableToAppendException : System.Exception

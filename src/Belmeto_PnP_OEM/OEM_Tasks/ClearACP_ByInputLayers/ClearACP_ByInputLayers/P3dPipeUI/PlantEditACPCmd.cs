@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using Autodesk.AutoCAD.EditorInput;
+using Autodesk.ProcessPower.PnP3dObjects;
 
 namespace Autodesk.ProcessPower.P3D2ACP
 {
@@ -10,6 +12,29 @@ namespace Autodesk.ProcessPower.P3D2ACP
         public PlantEditACPCmd()
         {
         } // constructor
+
+        // Summary:
+        //      list the properties of the selected ACP and change one of them
+        protected override void run(Editor ed)
+        {
+            AdskConnectionPoint acp = SelectObject<AdskConnectionPoint>(ed, "\nSelect an Autodesk connection point:", "\nThe object is not an Autodesk connection point.\n");
+            if (acp == null)
+                return;
+            Dictionary<string, string> props = acp.Properties;
+            foreach (KeyValuePair<string, string> prop in props)
+                ed.WriteMessage("  {0} = {1}\n", prop.Key, prop.Value);
+            PromptResult name = ed.GetString("\nProperty to change:");
+            if (name.Status != PromptStatus.OK)
+                return;
+            if (!props.ContainsKey(name.StringResult))
+            {
+                ed.WriteMessage("\nThe connection point has no property {0}.\n", name.StringResult);
+                return;
+            }
+            PromptResult value = ed.GetString("\nNew value for " + name.StringResult + ":");
+            if (value.Status == PromptStatus.OK)
+                acp.SetProperty(name.StringResult, value.StringResult);
+        } // method
 
         private void ReleaseResources()
         {
