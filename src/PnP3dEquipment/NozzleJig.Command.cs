@@ -6,9 +6,14 @@ namespace Autodesk.ProcessPower.PnP3dEquipment
 
   public partial class NozzleJig
   {
-    void ReleaseCommand()
+    public unsafe NozzleJig(AcPp3dEquipmentNozzleMoveCmd* cmd)
     {
-      throw new NotImplementedException();
+      m_cmd = new IntPtr(cmd);
+    }
+    unsafe void ReleaseCommand()
+    {
+      Module1.delete(m_cmd.ToPointer());
+      m_cmd = IntPtr.Zero;
     }
   }
 }

@@ -11,6 +11,11 @@ using Autodesk.AutoCAD.Geometry;
 using Autodesk.ProcessPower.ProjectManager;
 using Autodesk.AutoCAD.Runtime;
 using Autodesk.AutoCAD.ApplicationServices;
+using Autodesk.AutoCAD.EditorInput;
+using Autodesk.ProcessPower.ACPUtils;
+using Autodesk.ProcessPower.Common;
+using Autodesk.ProcessPower.PnP3dObjects;
+using System.IO;
 
 namespace Autodesk.ProcessPower.PnP3dEquipment
 {
@@ -35,23 +40,125 @@ namespace Autodesk.ProcessPower.PnP3dEquipment
 
     public static void initialize()
     {
-      throw new NotImplementedException();
+      if (m_EquipmentHelper != null)
+        return;
+      // The equipment UI module lies beside the plug-in
+      m_baseDirectory = RegUtils.GetLocalMachineVerticalEnvPath();
+      string module = Path.Combine(m_baseDirectory, "PnP3dEquipmentUI.dll");
+      if (File.Exists(module))
+        equipmentUICommands = System.Reflection.Assembly.LoadFrom(module).GetType("Autodesk.ProcessPower.PnP3dEquipmentUI.EquipmentUICommands");
+      m_EquipmentHelper = new EquipmentHelper();
     }
     public static bool selectEquipmentForModify()
     {
-      throw new NotImplementedException();
+      ObjectId[] ids = selectEquipment("\nSelect equipment to modify:");
+      if (ids == null)
+        return false;
+      m_selectedType = retrieveFromInstance(ids[0]);
+      if (m_selectedType == null)
+      {
+        Application.DocumentManager.MdiActiveDocument.Editor.WriteMessage("\nThe equipment has no equipment data.\n");
+        return false;
+      }
+      keepIds(ids);
+      return true;
     }
     public static bool selectEquipmentForConvert(bool cli)
     {
-      throw new NotImplementedException();
+      Document doc = Application.DocumentManager.MdiActiveDocument;
+      ObjectId[] ids = selectSolids("\nSelect 3D objects to convert to equipment:");
+      if (ids == null)
+        return false;
+      keepIds(ids);
+      m_selectedType = new EquipmentType();
+      m_selectedType.GUID = Guid.NewGuid().ToString();
+      m_selectedType.Type = "I";
+      m_selectedType.PartProperties.Add(new PropertyInfo("Tag", "", "", "Tag"));
+      if (!cli)
+        return true;
+      PromptResult tag = doc.Editor.GetString("\nEnter equipment tag:");
+      if (tag.Status != PromptStatus.OK)
+        return false;
+      m_selectedType.EquipmentTag = tag.StringResult;
+      Equipment eq = Equipment.FromObjects(doc.Database, ids);
+      eq.Tag = tag.StringResult;
+      saveBlob(m_selectedType, new AcDbObjectId { m_stub = eq.BlockId.Handle });
+      doc.Editor.WriteMessage("\nEquipment {0} created from {1} object(s).\n", eq.Tag, ids.Length);
+      return true;
     }
     public static bool selectEquipmentForAttach()
     {
-      throw new NotImplementedException();
+      ObjectId[] ids = selectEquipment("\nSelect equipment to attach objects to:");
+      if (ids == null)
+        return false;
+      ObjectId[] objs = selectSolids("\nSelect 3D objects to attach:");
+      if (objs == null)
+        return false;
+      Equipment eq = (Equipment)ids[0].GetObject();
+      foreach (ObjectId id in objs)
+        eq.Attach(id);
+      keepIds(ids);
+      m_selectedType = retrieveFromInstance(ids[0]);
+      Application.DocumentManager.MdiActiveDocument.Editor.WriteMessage("\n{0} object(s) attached to {1}.\n", objs.Length, eq.Tag);
+      return true;
     }
     public static bool selectEquipmentForDetach()
     {
-      throw new NotImplementedException();
+      ObjectId[] ids = selectEquipment("\nSelect equipment to detach objects from:");
+      if (ids == null)
+        return false;
+      Equipment eq = (Equipment)ids[0].GetObject();
+      ObjectId[] objs = eq.AttachedObjects;
+      foreach (ObjectId id in objs)
+        eq.Detach(id);
+      keepIds(ids);
+      m_selectedType = retrieveFromInstance(ids[0]);
+      Application.DocumentManager.MdiActiveDocument.Editor.WriteMessage("\n{0} object(s) detached from {1}.\n", objs.Length, eq.Tag);
+      return true;
+    }
+
+    // The pick-first selection (taken once) when there is one, else the objects picked now; null when nothing is
+    static ObjectId[] select(string prompt)
+    {
+      Editor ed = Application.DocumentManager.MdiActiveDocument.Editor;
+      PromptSelectionResult res = ed.SelectImplied();
+      if (res.Status == PromptStatus.OK)
+        clearPickFirstSet();
+      else
+        res = ed.GetSelection(prompt);
+      if (res.Status == PromptStatus.OK)
+        return res.Value.GetObjectIds();
+      ed.WriteMessage("\nNothing selected.\n");
+      return null;
+    }
+    static ObjectId[] selectEquipment(string prompt)
+    {
+      ObjectId[] ids = select(prompt);
+      if (ids == null || (ids.Length == 1 && ids[0].GetObject() is Equipment))
+        return ids;
+      Application.DocumentManager.MdiActiveDocument.Editor.WriteMessage("\nSelect one equipment.\n");
+      return null;
+    }
+    static ObjectId[] selectSolids(string prompt)
+    {
+      ObjectId[] ids = select(prompt);
+      if (ids == null || Array.TrueForAll(ids, id => id.GetObject() is Solid3d))
+        return ids;
+      Application.DocumentManager.MdiActiveDocument.Editor.WriteMessage("\nOnly 3D solids can be used.\n");
+      return null;
+    }
+    static unsafe void keepIds(ObjectId[] ids)
+    {
+      if (m_equipIDs != null)
+      {
+        Module1.delete(m_equipIDs->m_ids);
+        Module1.delete(m_equipIDs);
+      }
+      m_equipIDs = (AcDbObjectIdArray*)Module1.@new((ulong)sizeof(AcDbObjectIdArray));
+      m_equipIDs->m_ids = (AcDbObjectId*)Module1.@new((ulong)(sizeof(AcDbObjectId) * ids.Length));
+      m_equipIDs->m_length = ids.Length;
+      for (int i = 0; i < ids.Length; i++)
+        m_equipIDs->m_ids[i].m_stub = ids[i].Handle;
     }
     
     public static DataLinksManager GetDataLinksManager()

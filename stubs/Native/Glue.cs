@@ -125,9 +125,15 @@ namespace Autodesk.ProcessPower.PnP3dEquipment
 {
   internal static class AcPp3dEquipmentNozzleMoveCmdMgd
   {
+    /// <summary>Drags the nozzle: asks the focused parameter's new value on the command line and keeps it in the command.</summary>
     internal static unsafe AcEdJig.DragStatus Jig(AcPp3dEquipmentNozzleMoveCmd* cmd, int portIndex, string focusedParameter)
     {
-      throw new NotImplementedException();
+      var r = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument.Editor
+        .GetDistance("\nSpecify " + focusedParameter + " of nozzle " + portIndex + ":");
+      cmd->m_portIndex = portIndex;
+      if (r.Status == Autodesk.AutoCAD.EditorInput.PromptStatus.OK) cmd->m_value = r.Value;
+      return r.Status == Autodesk.AutoCAD.EditorInput.PromptStatus.OK ? AcEdJig.DragStatus.Normal
+        : r.Status == Autodesk.AutoCAD.EditorInput.PromptStatus.None ? AcEdJig.DragStatus.Null : AcEdJig.DragStatus.Cancel;
     }
   }
 }

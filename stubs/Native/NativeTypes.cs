@@ -124,6 +124,8 @@ public unsafe struct AcPp3dEquipmentNozzleMoveCmd
   public struct Dragger { public AcDbObject m_base; }
   public long m_equipmentId;
   public int m_portIndex;
+  /// <summary>The focused parameter's value dragged last.</summary>
+  public double m_value;
 }
 
 // ---- module-local holders (one pointer each) ----
