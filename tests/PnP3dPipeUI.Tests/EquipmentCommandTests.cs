@@ -6,7 +6,7 @@ using Autodesk.ProcessPower.PnP3dEquipment;
 using Autodesk.ProcessPower.PnP3dObjects;
 using Xunit;
 
-public class EquipmentTests
+public class EquipmentCommandTests
 {
   static string H(DBObject o) => o.ObjectId.Handle.ToString();
 
