@@ -51,7 +51,6 @@ namespace Autodesk.AutoCAD.ApplicationServices
     string Name { get; }
     IConfigurationSection CreateSubsection(string name);
     IConfigurationSection OpenSubsection(string name);
-    bool ContainsSubsection(string name);
     void WriteProperty(string name, object value);
     object ReadProperty(string name, object defaultValue);
     bool ContainsProperty(string name);
@@ -76,7 +75,6 @@ namespace Autodesk.AutoCAD.ApplicationServices
       ConfigurationSection s;
       return m_subs.TryGetValue(name, out s) ? s : null;
     }
-    public bool ContainsSubsection(string name) => m_subs.ContainsKey(name);
     public void WriteProperty(string name, object value) { m_values[name] = value; }
     public object ReadProperty(string name, object defaultValue)
     {

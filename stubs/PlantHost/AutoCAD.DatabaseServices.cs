@@ -19,10 +19,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
     readonly IntPtr m_id;
     public ObjectId(IntPtr value) { m_id = value; }
     public static ObjectId Null => new ObjectId(IntPtr.Zero);
-    public IntPtr OldIdPtr => m_id;
     public long Handle => m_id.ToInt64();
     public bool IsNull => m_id == IntPtr.Zero;
-    public bool IsValid => !IsNull && Database.Find(this) != null;
     public bool Equals(ObjectId other) => m_id == other.m_id;
     public override bool Equals(object obj) => obj is ObjectId o && Equals(o);
     public override int GetHashCode() => m_id.GetHashCode();

@@ -28,7 +28,6 @@ namespace Autodesk.AutoCAD.Geometry
     public static Vector3d operator *(Vector3d a, double s) => s * a;
     public static readonly Vector3d XAxis = new Vector3d(1, 0, 0);
     public static readonly Vector3d YAxis = new Vector3d(0, 1, 0);
-    public static readonly Vector3d ZAxis = new Vector3d(0, 0, 1);
     public override string ToString() => FormattableString.Invariant($"({X},{Y},{Z})");
   }
 
@@ -85,7 +84,6 @@ namespace Autodesk.AutoCAD.Geometry
 
     /// <summary>leftSide * this: this transform first, then leftSide.</summary>
     public Matrix3d PreMultiplyBy(Matrix3d leftSide) => leftSide * this;
-    public Matrix3d PostMultiplyBy(Matrix3d rightSide) => this * rightSide;
 
     public static Matrix3d Displacement(Vector3d v) =>
       new Matrix3d(new double[] { 1, 0, 0, v.X, 0, 1, 0, v.Y, 0, 0, 1, v.Z, 0, 0, 0, 1 });

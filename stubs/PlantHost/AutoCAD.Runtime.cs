@@ -8,8 +8,7 @@ namespace Autodesk.AutoCAD.Runtime
   [AttributeUsage(AttributeTargets.Class)]
   public sealed class WrapperAttribute : Attribute
   {
-    public WrapperAttribute(string nativeClass) { NativeClass = nativeClass; }
-    public string NativeClass { get; }
+    public WrapperAttribute(string nativeClass) { }
   }
 
   /// <summary>Managed wrapper of a native object; deletes nothing itself (the native half owns its memory).</summary>
@@ -26,7 +25,6 @@ namespace Autodesk.AutoCAD.Runtime
     }
 
     public IntPtr UnmanagedObject => m_ptr;
-    public bool AutoDelete => m_autoDelete;
     public bool IsDisposed { get; private set; }
 
     public static DisposableWrapper Create(Type type, IntPtr unmanagedPointer, bool autoDelete)

@@ -52,12 +52,9 @@ namespace Autodesk.ProcessPower.ACPUtils
     public ParameterInfo(string name, string displayName, string format, string value, string type, string unit, string displayUnit)
       : base(name, value, value, displayName)
     {
-      Format = format; Type = type; Unit = unit; DisplayUnit = displayUnit;
+      Type = type;
     }
     [XmlAttribute] public string Type { get; set; }
-    [XmlAttribute] public string Format { get; set; }
-    [XmlAttribute] public string Unit { get; set; }
-    [XmlAttribute] public string DisplayUnit { get; set; }
     /// <summary>The parameter's data: its value as text.</summary>
     [XmlIgnore] public string Data { get => Value; set => Value = value; }
     public bool IsLength => Type == "d" || Type == "d0";

@@ -35,7 +35,7 @@ namespace Autodesk.ProcessPower.PnP3dContentMgd
 
   public class PnP3dContentAdapter
   {
-    public enum imageType { ContentImageType, SizingImageType }
+    public enum imageType { ContentImageType }
     public string Domain { get; protected set; }
     public Dictionary<string, PnP3dACPScript> Scripts { get; } = new Dictionary<string, PnP3dACPScript>(StringComparer.OrdinalIgnoreCase);
     public PnP3dACPScript getMetaData(string scriptName) => scriptName != null && Scripts.TryGetValue(scriptName, out var s) ? s : null;

@@ -154,7 +154,6 @@ namespace Autodesk.ProcessPower.DataLinks
 
     /// <summary>The row id of a linked Plant object, or -1.</summary>
     public int FindRowId(ObjectId id) => RowOf((int)id.Handle) != null ? (int)id.Handle : -1;
-    public ObjectId FindObjectId(int rowId) => RowOf(rowId) != null ? new ObjectId(new IntPtr(rowId)) : ObjectId.Null;
     public PnPRow GetRow(int rowId) => RowOf(rowId);
 
     /// <summary>Links a drawing object as a row of the class, with the class's default values.</summary>

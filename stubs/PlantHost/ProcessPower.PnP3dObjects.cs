@@ -53,7 +53,7 @@ namespace Autodesk.ProcessPower.PnP3dObjects
     public void SetPropValue(string name, object value) { m_props[name] = value; }
   }
 
-  public class Pair { public object First { get; set; } public object Second { get; set; } }
+  public class Pair { }
 
   public class Pipe : DisposableWrapper
   {
