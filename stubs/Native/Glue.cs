@@ -106,11 +106,11 @@ namespace Autodesk.ProcessPower.PnP3dSpecUI
   {
     static unsafe sbyte* s_currentSpec;
 
-    /// <summary>The routing's current spec (the Piping part's "CurrentSpec" setting) as a narrow string.</summary>
+    /// <summary>The routing's current spec (the Piping part's "CurrentSpec" setting, else the project's) as a narrow string.</summary>
     static unsafe sbyte* AcPp3dGetCurrentSpec()
     {
       var part = Autodesk.ProcessPower.PlantInstance.PlantApplication.ProjectPart("Piping");
-      string spec = part != null && part.Settings.TryGetValue("CurrentSpec", out string s) ? s : string.Empty;
+      string spec = part != null && (part.Settings.TryGetValue("CurrentSpec", out string s) || part.OwnerPlantProject.Settings.TryGetValue("CurrentSpec", out s)) ? s : string.Empty;
       Module1.delete(s_currentSpec);
       s_currentSpec = (sbyte*)System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(spec).ToPointer();
       return s_currentSpec;

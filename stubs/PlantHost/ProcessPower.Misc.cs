@@ -52,7 +52,8 @@ namespace Autodesk.ProcessPower.PnPCommonDbx
   /// "TagFormat &lt;TAB&gt; class &lt;TAB&gt; format" record (DataLinksManager.GetTagFormat).</summary>
   public class FormatToolsUtil
   {
-    /// <summary>The fields of the format with their delimiters; each field's value is its piece of value,
+    /// <summary>The fields of the format with their delimiters (text before the first field is a literal field);
+    /// each field's value is its piece of value,
     /// or (value empty and bForceEvaluate) the object's current property value.</summary>
     public FormatField[] TokenizeValueAgainstFormatString(string format, string value, ObjectId id, bool bForceEvaluate)
     {
@@ -61,6 +62,8 @@ namespace Autodesk.ProcessPower.PnPCommonDbx
       // parts: literal, field, literal, field, ..., literal
       string rest = value ?? string.Empty;
       if (rest.StartsWith(parts[0])) rest = rest.Substring(parts[0].Length);
+      if (parts[0].Length > 0)
+        fields.Add(new FormatField { meSource = FormatSource.Literal, msClassOrCategory = string.Empty, msPropertyName = string.Empty, msValue = parts[0], msDelimiter = string.Empty });
       for (int i = 1; i < parts.Length; i += 2)
       {
         string delimiter = parts[i + 1];
@@ -85,9 +88,10 @@ namespace Autodesk.ProcessPower.PnPCommonDbx
       return fields.ToArray();
     }
 
-    /// <summary>Writes value into the property ("Class.Property") of the object's data row.</summary>
+    /// <summary>Writes value into the property ("Class.Property") of the object's data row; a literal field (".") names none.</summary>
     public void AssignProperty(string value, string propertyName, ObjectId id)
     {
+      if (propertyName == ".") return;
       DBObject o = id.GetObject() ?? throw new ArgumentException("no such object");
       o[propertyName.Substring(propertyName.IndexOf('.') + 1)] = value;
     }

@@ -58,8 +58,12 @@ namespace Autodesk.ProcessPower.PnP3dObjects
   public class Pipe : DisposableWrapper
   {
     protected Pipe(IntPtr unmanagedPointer, bool autoDelete) : base(unmanagedPointer, autoDelete) { }
-    PartSizeProperties m_props;
-    public virtual PartSizeProperties PartSizeProperties { get => m_props; set => m_props = value; }
+    /// <summary>The native pipe's first field is its part size properties' handle block.</summary>
+    public virtual unsafe PartSizeProperties PartSizeProperties
+    {
+      get => PartSizeProperties.FromUnmanaged(*(IntPtr*)UnmanagedObject);
+      set => *(IntPtr*)UnmanagedObject = value.UnmanagedObject;
+    }
   }
 
   public class PipeInlineAsset : DisposableWrapper

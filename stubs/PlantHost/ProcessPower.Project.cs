@@ -1,7 +1,8 @@
 // Stand-in for Plant 3D's project API (Autodesk.ProcessPower.ProjectManager, .PlantInstance,
 // .P3dProjectParts, .Common, .AcPp3dObjectsUtils, .AcPp3dCommonUi). Plain stand-in, not Plant 3D.
 // A project is a folder. Its file "Project.txt" holds one record a line ('#' starts a comment):
-//   Setting <TAB> key=value                  e.g. Units=Metric (default Imperial)
+//   Setting <TAB> key=value                  e.g. Units=Metric (default Imperial), CurrentSpec=CS300 (the
+//                                            current spec, unless set on the Piping part in code)
 //   Class <TAB> name <TAB> prop=default ...  a data links class and its properties' defaults
 //   <other kind> <TAB> field <TAB> ...       kept as is for whoever reads it (Project.Records)
 // Spec sheets are the folder's "Spec Sheets" subfolder; display names are read from "DisplayNames.xml".

@@ -75,6 +75,21 @@ public class EquipmentModelTests : IDisposable
   }
 
   [Fact]
+  public void SavePackage_Again_ReplacesTheLongerPart()
+  {
+    EquipmentType et = Tank("F");
+    et.Nozzles.Add(new NozzleInfo("N2", "N2", null, 2));
+    string file = Path.GetTempFileName();
+    File.Delete(file);
+    et.CreatePackage(file);
+    et.Nozzles.Clear();
+    et.SavePackage();
+    using (Package p = Package.Open(file, FileMode.Open))
+      Assert.Empty(EquipmentType.FromXmlStream(Probe.Part(p).GetStream()).Nozzles);
+    File.Delete(file);
+  }
+
+  [Fact]
   public void MergeTemplate_RebuildsFabricatedAndMergesLibrary()
   {
     Scripts("Script\tNozzle", "Param\tLOC\tType=i\tDefault=0", "Param\tL\tType=d\tDefault=1");
@@ -147,6 +162,19 @@ public class EquipmentModelTests : IDisposable
       string[] names = { "Facing", "Prefix", "GeometryName", "GeometryDefinition", "PortCount", "PartScale", "LinearUnit", "L" };
       Assert.Equal("FF N G A=2 0 25.4 in 1", string.Join(" ", names.Select(n.MakePart(part, Dlm).PropValue)));
       Assert.Equal("RF N   2 1  1", string.Join(" ", names.Select(n.MakePart(null, Dlm).PropValue)));
+    }
+  }
+
+  [Fact]
+  public void MakeNozzleTag_KeepsTextBeforeTheFirstField()
+  {
+    using (new Host("Class\tNozzle\tTag=\tNumber=", "TagFormat\tNozzle\tNZ-[Nozzle.Number]"))
+    {
+      NozzleInfo n = new NozzleInfo("N1", null, null, 0);
+      n.InitPropertyList(Dlm, true);
+      n.NozzleTag = "NZ-12";
+      Assert.Equal("NZ-12", n.MakeNozzleTag(Dlm, PpObjectId.Null, true));
+      Assert.Equal("12", n.PortProperties["Number"].Value);
     }
   }
 

@@ -172,4 +172,15 @@ public class PlaceholderTests
       Assert.False(PnP3dInsertPartsWhileRouting.IsPipeRoutingActive());
     }
   }
+
+  [Fact]
+  public void CurrentSpec_ComesFromTheProjectFileUnlessSetOnPiping()
+  {
+    using (new Host("Setting\tCurrentSpec=CS300"))
+    {
+      Assert.Equal("CS300", Spec.CurrentSpec);
+      PlantApplication.ProjectPart("Piping").Settings["CurrentSpec"] = "CS150";
+      Assert.Equal("CS150", Spec.CurrentSpec);
+    }
+  }
 }

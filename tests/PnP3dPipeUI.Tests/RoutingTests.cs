@@ -90,6 +90,21 @@ public unsafe class RoutingTests
   }
 
   [Fact]
+  public void CreatePipe_ReadsBackThePartSizeItHolds()
+  {
+    using (Host host = new Host())
+    {
+      PartSizeProperties props = new PartSizeProperties(), other = new PartSizeProperties();
+      AcPp3dPipeSpec* s = New<AcPp3dPipeSpec>();
+      *s = new AcPp3dPipeSpec { m_props = Props(props) };
+      PipeWrapper pipe = new PipePart(new IntPtr(s), false).CreatePipe();
+      Assert.Same(props, pipe.PartSizeProperties);
+      pipe.PartSizeProperties = other;
+      Assert.Same(other, pipe.PartSizeProperties);
+    }
+  }
+
+  [Fact]
   public void Append_WithoutNativeElbow_ThrowsUnableToAppend()
   {
     using (Host host = new Host())

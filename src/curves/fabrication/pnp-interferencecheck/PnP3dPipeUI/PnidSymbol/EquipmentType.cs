@@ -805,7 +805,7 @@ namespace Autodesk.ProcessPower.PnP3dEquipment
       this.ToXmlStream(f);
       f = new MemoryStream(f.ToArray());
       f.Position = 0;
-      CopyStream(f, part.GetStream());
+      using (Stream target = part.GetStream(FileMode.Create, FileAccess.Write)) CopyStream(f, target);
       f.Dispose();
 
       // remove the old relationship
