@@ -47,7 +47,7 @@ namespace Autodesk.ProcessPower.PnP3dEquipment
       Equipment eq = equipID.GetObject() as Equipment;
       if (eq == null)
         return null;
-      return getBlob(new AcDbObjectId { m_stub = equipID.Handle }, new AcDbObjectId { m_stub = eq.BlockId.Handle });
+      return getBlob(new AcDbObjectId { m_stub = equipID.OldIdPtr.ToInt64() }, new AcDbObjectId { m_stub = eq.BlockId.OldIdPtr.ToInt64() });
     }
     public IConfigurationSection GetConfigurationSection(bool createIfNeeded)
     {

@@ -82,7 +82,7 @@ namespace Autodesk.ProcessPower.PnP3dEquipment
       m_selectedType.EquipmentTag = tag.StringResult;
       Equipment eq = Equipment.FromObjects(doc.Database, ids);
       eq.Tag = tag.StringResult;
-      saveBlob(m_selectedType, new AcDbObjectId { m_stub = eq.BlockId.Handle });
+      saveBlob(m_selectedType, new AcDbObjectId { m_stub = eq.BlockId.OldIdPtr.ToInt64() });
       doc.Editor.WriteMessage("\nEquipment {0} created from {1} object(s).\n", eq.Tag, ids.Length);
       return true;
     }
@@ -158,7 +158,7 @@ namespace Autodesk.ProcessPower.PnP3dEquipment
       m_equipIDs->m_ids = (AcDbObjectId*)Module1.@new((ulong)(sizeof(AcDbObjectId) * ids.Length));
       m_equipIDs->m_length = ids.Length;
       for (int i = 0; i < ids.Length; i++)
-        m_equipIDs->m_ids[i].m_stub = ids[i].Handle;
+        m_equipIDs->m_ids[i].m_stub = ids[i].OldIdPtr.ToInt64();
     }
     
     public static DataLinksManager GetDataLinksManager()

@@ -29,7 +29,7 @@ namespace Autodesk.ProcessPower.PnP3dPipeSupport
       {
         if( null == s_scripts )
         {
-          s_scripts = new List<SupportInfo>();
+          List<SupportInfo> scripts = new List<SupportInfo>();
           foreach( string line in File.ReadAllLines( Path.Combine( RegUtils.GetLocalMachineVerticalEnvPath(), "SupportScripts.txt" )))
           {
             if( line.Length == 0 || line.StartsWith( "#" ))
@@ -43,9 +43,10 @@ namespace Autodesk.ProcessPower.PnP3dPipeSupport
             info.IsoSKey = f[4];
             info.CanRotate = bool.Parse( f[5] );
             info.CanFlip = bool.Parse( f[6] );
-            s_scripts.Add( info );
+            scripts.Add( info );
           }
-          s_scripts.Sort();
+          scripts.Sort();
+          s_scripts = scripts;
         }
         return( s_scripts );
       }

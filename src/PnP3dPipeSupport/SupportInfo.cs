@@ -56,7 +56,7 @@ namespace Autodesk.ProcessPower.PnP3dPipeSupport
     // object member
     public override int GetHashCode()
     {
-      return( (null == m_ScriptName ) ? 0 : m_ScriptName.GetHashCode() );
+      return( (null == m_ScriptName ) ? 0 : StringComparer.CurrentCultureIgnoreCase.GetHashCode( m_ScriptName ));
     }
     #endregion
     #region

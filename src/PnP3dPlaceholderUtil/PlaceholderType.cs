@@ -31,15 +31,15 @@ namespace Autodesk.ProcessPower.PnP3dPlaceholderUtil
 		public PlaceholderType(PlaceholderType other)
             : base(other)
 		{
-			m_Parameters	= (ParameterList)other.m_Parameters.Clone ();
-			m_Properties	= (PropertyList)other.m_Properties.Clone ();
+			m_Parameters	= (ParameterList)other.m_Parameters?.Clone ();
+			m_Properties	= (PropertyList)other.m_Properties?.Clone ();
 			m_part			= other.m_part;
-			m_PartType		= (string) other.m_PartType.Clone ();
+			m_PartType		= (string) other.m_PartType?.Clone ();
 			m_bImperial		= other.m_bImperial;
-			m_Image			= (Bitmap) other.m_Image.Clone ();
-			m_scriptName	= (string) other.m_scriptName.Clone ();
+			m_Image			= (Bitmap) other.m_Image?.Clone ();
+			m_scriptName	= (string) other.m_scriptName?.Clone ();
 
-			m_PartDisplayName = (string)other.m_PartDisplayName.Clone();
+			m_PartDisplayName = (string)other.m_PartDisplayName?.Clone();
 		}
 
 		public PlaceholderType()

@@ -54,6 +54,10 @@ namespace Autodesk.ProcessPower.PnP3dTagUtil
         NativeDelete(ptr);
         throw;
       }
+      finally
+      {
+        System.Runtime.InteropServices.Marshal.FreeHGlobal(pPtr);
+      }
     }
 
     protected static unsafe String PtrAChToSysStr(char* ptrACh)

@@ -20,6 +20,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
     public ObjectId(IntPtr value) { m_id = value; }
     public static ObjectId Null => new ObjectId(IntPtr.Zero);
     public long Handle => m_id.ToInt64();
+    public IntPtr OldIdPtr => m_id;
     public bool IsNull => m_id == IntPtr.Zero;
     public bool Equals(ObjectId other) => m_id == other.m_id;
     public override bool Equals(object obj) => obj is ObjectId o && Equals(o);

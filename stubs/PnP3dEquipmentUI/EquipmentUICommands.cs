@@ -25,7 +25,7 @@ namespace Autodesk.ProcessPower.PnP3dEquipmentUI
       PromptResult r = Ed.GetString("\nTag <" + eq.Tag + ">:");
       if (r.Status != PromptStatus.OK) return;
       UIWrapper.m_selectedType.EquipmentTag = eq.Tag = r.StringResult;
-      UIWrapper.saveBlob(UIWrapper.m_selectedType, new AcDbObjectId { m_stub = eq.BlockId.Handle });
+      UIWrapper.saveBlob(UIWrapper.m_selectedType, new AcDbObjectId { m_stub = eq.BlockId.OldIdPtr.ToInt64() });
     }
 
     static Editor Ed => Application.DocumentManager.MdiActiveDocument.Editor;

@@ -146,7 +146,7 @@ public class EquipmentCommandTests
     using (Host host = new Host())
     {
       BlockTableRecord block = host.Add<BlockTableRecord>("Name=B");
-      AcDbObjectId id = new AcDbObjectId { m_stub = block.ObjectId.Handle };
+      AcDbObjectId id = new AcDbObjectId { m_stub = block.ObjectId.OldIdPtr.ToInt64() };
       Assert.Null(UIWrapper.getBlob(default(AcDbObjectId), id));
       Assert.True(UIWrapper.saveBlob(Sample(), id));
       EquipmentType t = UIWrapper.getBlob(default(AcDbObjectId), id);

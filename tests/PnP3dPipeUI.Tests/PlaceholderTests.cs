@@ -47,6 +47,7 @@ public class PlaceholderTests
       Assert.Equal(new[] { "Elbow 90", "Pipe" }, list.Select(t => t.PartDisplayName));
       Assert.Equal("Elbow", list[0].PartType);
       Assert.False(list[0].Imperial);
+      Assert.Equal("Pipe", ((PlaceholderType)list[1].Clone()).PartDisplayName);
       Assert.Equal("Valve", PlaceholderTypes.GetCustomPartsTypeList(false).Single().PartType);
       cpack.CustomPartsSepcsFolderPath = old;
       Assert.False(PlaceholderTypes.IsPlaceholderSpecAvailable());
@@ -61,7 +62,7 @@ public class PlaceholderTests
     using (Host host = new Host())
     {
       Assert.Empty(PlaceholderTypes.GetPlaceholderTypeList(true));
-      AcDbObjectId id = new AcDbObjectId { m_stub = host.Add<Entity>("PnPClassName=Elbow", "Spec=PlaceHolder Metric").ObjectId.Handle };
+      AcDbObjectId id = new AcDbObjectId { m_stub = host.Add<Entity>("PnPClassName=Elbow", "Spec=PlaceHolder Metric").ObjectId.OldIdPtr.ToInt64() };
       PlantApplication.CloseProject();
       Assert.Empty(PlaceholderTypes.GetPlaceholderTypeList(true));
       Assert.False(PlaceholderTypes.IsPlaceholderSpecAvailable());
@@ -117,7 +118,7 @@ public class PlaceholderTests
       Assert.False(PlaceholderType.isPartCustomPart(links.FindRowId(ph)));
       Assert.True(PlaceholderType.isPartCustomPart(links.FindRowId(cp)));
       Assert.False(PlaceholderType.isPartPlaceholder(links.FindRowId(cp)));
-      AcDbObjectId a = new AcDbObjectId { m_stub = ph.Handle }, b = new AcDbObjectId { m_stub = cp.Handle };
+      AcDbObjectId a = new AcDbObjectId { m_stub = ph.OldIdPtr.ToInt64() }, b = new AcDbObjectId { m_stub = cp.OldIdPtr.ToInt64() };
       Assert.True(Module1.isPlaceHolder(&a));
       Assert.False(Module1.isPlaceHolder(&b));
       Assert.True(Module1.isPartPlaceholder(&b, null, true));
@@ -130,7 +131,7 @@ public class PlaceholderTests
     using (Host host = new Host())
     {
       Entity pipe = host.Add<Entity>("PnPClassName=Pipe");
-      AcDbObjectId id = new AcDbObjectId { m_stub = pipe.ObjectId.Handle };
+      AcDbObjectId id = new AcDbObjectId { m_stub = pipe.ObjectId.OldIdPtr.ToInt64() };
       Util.AssignTagWithSubProps(&id, "P-101", "[Pipe.Prefix]-[Pipe.Number]");
       Assert.Equal(new[] { "P-101", "P", "101" }, new[] { pipe["Tag"], pipe["Prefix"], pipe["Number"] });
       Util.AssignTagWithSubProps(&id, "P-102", null);

@@ -116,8 +116,8 @@ namespace Autodesk.ProcessPower.PnP3dSpecUI
 			if (GetType().IsInstanceOfType(o))
 			{
 				return
-					((PnP3dSpecCheckKey)o).m_strPartFamilyId.Equals(m_strPartFamilyId) &&
-					((PnP3dSpecCheckKey)o).m_strSpecName.Equals(m_strSpecName) &&
+					string.Equals(((PnP3dSpecCheckKey)o).m_strPartFamilyId, m_strPartFamilyId) &&
+					string.Equals(((PnP3dSpecCheckKey)o).m_strSpecName, m_strSpecName) &&
 					((PnP3dSpecCheckKey)o).SpecDescription.Equals(this.SpecDescription);
 			}
 
@@ -126,8 +126,8 @@ namespace Autodesk.ProcessPower.PnP3dSpecUI
 
 		public override int GetHashCode()
 		{
-			int iAdditional = this.SpecDescription.GetHashCode() + m_strSpecName.GetHashCode();
-			return  m_strPartFamilyId.GetHashCode() + iAdditional;
+			int iAdditional = this.SpecDescription.GetHashCode() + (m_strSpecName == null ? 0 : m_strSpecName.GetHashCode());
+			return  (m_strPartFamilyId == null ? 0 : m_strPartFamilyId.GetHashCode()) + iAdditional;
 		}
 
 		#endregion

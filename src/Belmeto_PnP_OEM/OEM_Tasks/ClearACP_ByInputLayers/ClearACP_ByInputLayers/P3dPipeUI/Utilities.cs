@@ -81,7 +81,8 @@ namespace Autodesk.ProcessPower.P3D2ACP
 				string path = Path.Combine(RegUtils.GetLocalMachineVerticalEnvPath(), "P3d2ACPPortMapping.xml");
 
                 //Read Port Mapping Xml
-                ReadP3d2ACPMapping(path);
+                try { ReadP3d2ACPMapping(path); }
+                catch { m_paschema = null; throw; }
 
             } // if
         } // method

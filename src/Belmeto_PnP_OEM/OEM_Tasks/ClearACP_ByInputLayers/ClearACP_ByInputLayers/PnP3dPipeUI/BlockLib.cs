@@ -79,9 +79,11 @@ public class BlockInfoCollection
         try
         {
             XmlSerializer s = new XmlSerializer(typeof(BlockInfoCollection));
-            TextWriter w = new StreamWriter(path);
-            s.Serialize(w, this);
-            w.Close();
+            using (TextWriter w = new StreamWriter(path))
+            {
+                s.Serialize(w, this);
+                w.Close();
+            }
         }
         catch (Exception)
         {
@@ -149,9 +151,11 @@ public class BlockInfoCollection
         try
         {
             XmlSerializer s = new XmlSerializer(typeof(BlockInfoCollection));
-            TextReader r = new StreamReader(path);
-            myCollection = (BlockInfoCollection)s.Deserialize(r);
-            r.Close();
+            using (TextReader r = new StreamReader(path))
+            {
+                myCollection = (BlockInfoCollection)s.Deserialize(r);
+                r.Close();
+            }
         }
         catch (Exception)
         {

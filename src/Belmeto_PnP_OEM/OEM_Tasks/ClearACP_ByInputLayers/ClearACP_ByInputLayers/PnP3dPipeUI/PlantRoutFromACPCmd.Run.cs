@@ -53,7 +53,7 @@ namespace Autodesk.ProcessPower.P3D2ACP
                 symbol.Name = ContinueCapSymbolName;
                 db.Add(symbol);
             }
-            symbolId->m_stub = symbol.ObjectId.Handle;
+            symbolId->m_stub = symbol.ObjectId.OldIdPtr.ToInt64();
             return true;
         } // method
 
@@ -75,7 +75,7 @@ namespace Autodesk.ProcessPower.P3D2ACP
             PlantPortPart cap = new PlantPortPart();
             cap.BlockId = new ObjectId(new IntPtr(symbolId->m_stub));
             cap.AddPort("S1", m_connectorPosition, m_connectorDirection, props);
-            assetId->m_stub = Application.DocumentManager.MdiActiveDocument.Database.Add(cap).Handle;
+            assetId->m_stub = Application.DocumentManager.MdiActiveDocument.Database.Add(cap).OldIdPtr.ToInt64();
             *rowId = dlm.AddRow("ContinueCap", cap.ObjectId);
             return true;
         } // method

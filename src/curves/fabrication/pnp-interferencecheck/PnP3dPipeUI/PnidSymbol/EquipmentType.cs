@@ -790,32 +790,33 @@ namespace Autodesk.ProcessPower.PnP3dEquipment
     /// </summary>
     public void SavePackage()
     {
-      Package package = Package.Open(this.m_PackageFileName, FileMode.OpenOrCreate);
-      Uri uri = new Uri(EquipmentTypeUri, UriKind.Relative);
-      Uri parturi = PackUriHelper.CreatePartUri(uri);
-      using(uri as IDisposable)
+      using (Package package = Package.Open(this.m_PackageFileName, FileMode.OpenOrCreate))
       {
-        //delete the existing equipment
-        package.DeletePart(parturi);
+        Uri uri = new Uri(EquipmentTypeUri, UriKind.Relative);
+        Uri parturi = PackUriHelper.CreatePartUri(uri);
+        using(uri as IDisposable)
+        {
+          //delete the existing equipment
+          package.DeletePart(parturi);
+        }
+
+        // create and add the new part
+        PackagePart part = package.CreatePart(parturi, "text/xml", CompressionOption.Normal);
+        MemoryStream f = new MemoryStream();
+        this.ToXmlStream(f);
+        f = new MemoryStream(f.ToArray());
+        f.Position = 0;
+        using (Stream target = part.GetStream(FileMode.Create, FileAccess.Write)) CopyStream(f, target);
+        f.Dispose();
+
+        // remove the old relationship
+        package.DeleteRelationship(PkgPlantEquipmentType);
+
+        // create the new relationship
+        package.CreateRelationship(part.Uri, TargetMode.Internal, PkgPlantEquipmentTypeType, PkgPlantEquipmentType);
+
+        // close the package
       }
-
-      // create and add the new part
-      PackagePart part = package.CreatePart(parturi, "text/xml", CompressionOption.Normal);
-      MemoryStream f = new MemoryStream();
-      this.ToXmlStream(f);
-      f = new MemoryStream(f.ToArray());
-      f.Position = 0;
-      using (Stream target = part.GetStream(FileMode.Create, FileAccess.Write)) CopyStream(f, target);
-      f.Dispose();
-
-      // remove the old relationship
-      package.DeleteRelationship(PkgPlantEquipmentType);
-
-      // create the new relationship
-      package.CreateRelationship(part.Uri, TargetMode.Internal, PkgPlantEquipmentTypeType, PkgPlantEquipmentType);
-
-      // close the package
-      ((IDisposable)package).Dispose();
     }
     
     /// <summary>
