@@ -81,8 +81,15 @@ namespace Autodesk.ProcessPower.P3D2ACP
 				string path = Path.Combine(RegUtils.GetLocalMachineVerticalEnvPath(), "P3d2ACPPortMapping.xml");
 
                 //Read Port Mapping Xml
-                try { ReadP3d2ACPMapping(path); }
-                catch { m_paschema = null; throw; }
+                try
+                {
+                    ReadP3d2ACPMapping(path);
+                }
+                catch
+                {
+                    m_paschema = null;
+                    throw;
+                }
 
             } // if
         } // method
