@@ -20,45 +20,45 @@ internal partial class Module1
 
 	internal static unsafe void* Allocate(ulong size)
 	{
-		return bwe(size);
+		return malloc(size);
 	}
 
 	internal static unsafe void Free(void* pointer)
 	{
 		if (pointer != null)
 		{
-			bwf(pointer);
+			free(pointer);
 		}
 	}
 
 	internal static unsafe char* GetStringBuffer(AcString* text)
 	{
-		return bxh(text);
+		return AcStringBuffer(text);
 	}
 
 	internal static unsafe AcString* AssignString(AcString* text, AcString* source)
 	{
-		return bxi(text, source);
+		return AcStringAssign(text, source);
 	}
 
 	internal static unsafe Acad.ErrorStatus GetBlockTable(AcDbDatabase* database, AcDbBlockTable** table, AcDb.OpenMode mode)
 	{
-		return bxk(database, table, mode);
+		return DatabaseGetBlockTable(database, table, mode);
 	}
 
 	internal static void InitializePi1()
 	{
-		ov = Math.Atan(1d) * 4d;
+		pi1 = Math.Atan(1d) * 4d;
 	}
 
-	internal static unsafe void DestroyPortHolder(az* holder)
+	internal static unsafe void DestroyPortHolder(PortBufferHolder* holder)
 	{
-		DeletePortPointer((bb*)holder);
+		DeletePortPointer((PortBuffer*)holder);
 	}
 
-	internal static unsafe void DestroyConnectionHolder(bc* holder)
+	internal static unsafe void DestroyConnectionHolder(ConnectionBufferHolder* holder)
 	{
-		DeleteConnectionPointer((bm*)holder);
+		DeleteConnectionPointer((ConnectionBuffer*)holder);
 	}
 
 	internal static unsafe void AcPp3dInsertAdskConnectorFunc()
@@ -109,83 +109,83 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe void DestroyWString(std.aw* text)
+	internal static unsafe void DestroyWString(std.wstring* text)
 	{
-		ays(text, true, 0ul);
+		WStringTidy(text, true, 0ul);
 	}
 
-	internal static unsafe void DeletePortPointer(bb* holder)
+	internal static unsafe void DeletePortPointer(PortBuffer* holder)
 	{
 		AcPp3dPort* port = *(AcPp3dPort**)holder;
 		if (port != null)
 		{
-			azy(port, 3u);
+			PortDeletingDestructor(port, 3u);
 		}
 	}
 
-	internal static unsafe void DeleteConnectionPointer(bm* holder)
+	internal static unsafe void DeleteConnectionPointer(ConnectionBuffer* holder)
 	{
 		AcPp3dConnection* connection = *(AcPp3dConnection**)holder;
 		if (connection != null)
 		{
-			azz(connection, 3u);
+			ConnectionDeletingDestructor(connection, 3u);
 		}
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool DeletePortBuffer(bb* holder, AcPp3dPort* buffer, ulong count)
+	internal static unsafe bool DeletePortBuffer(PortBuffer* holder, AcPp3dPort* buffer, ulong count)
 	{
 		if (buffer != null)
 		{
-			azy(buffer, 3u);
+			PortDeletingDestructor(buffer, 3u);
 		}
 		return true;
 	}
 
 	internal static unsafe Acad.ErrorStatus OpenPart(AcPpDb3dPart** obj, AcDbObjectId id, AcDb.OpenMode mode, [MarshalAs(UnmanagedType.U1)] bool openErased)
 	{
-		return acdbOpenObject((AcDbObject**)obj, id, mode, openErased, bwk());
+		return acdbOpenObject((AcDbObject**)obj, id, mode, openErased, PartDesc());
 	}
 
 	internal static unsafe Acad.ErrorStatus OpenBlockTableRecord(AcDbBlockTableRecord** obj, AcDbObjectId id, AcDb.OpenMode mode, [MarshalAs(UnmanagedType.U1)] bool openErased)
 	{
-		return acdbOpenObject((AcDbObject**)obj, id, mode, openErased, bwb());
+		return acdbOpenObject((AcDbObject**)obj, id, mode, openErased, BlockTableRecordDesc());
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool StringEquals(AcString* text, char* other)
 	{
-		return byr(text, other) == 0;
+		return AcStringCompare(text, other) == 0;
 	}
 
 	internal static void InitializePi2()
 	{
-		tj = Math.Atan(1d) * 4d;
+		pi2 = Math.Atan(1d) * 4d;
 	}
 
 	internal static unsafe void DestroyWritableObject(WritableAcDbObject* obj)
 	{
-		bai(obj);
+		WritableObjectDestructor(obj);
 	}
 
-	internal static unsafe void DestroyObjectHolder(fc* holder)
+	internal static unsafe void DestroyObjectHolder(ObjectHolder* holder)
 	{
-		bat(holder);
+		ObjectHolderDestructor(holder);
 	}
 
 	internal static unsafe char* GetStringPointer(AcString* text)
 	{
-		return bxh(text);
+		return AcStringBuffer(text);
 	}
 
 	internal static unsafe char* GetStringText(AcString* text)
 	{
-		return bxh(text);
+		return AcStringBuffer(text);
 	}
 
 	internal static void InitializePi3()
 	{
-		uk = Math.Atan(1d) * 4d;
+		pi3 = Math.Atan(1d) * 4d;
 	}
 
 	internal static PnPTaskDialogResult acppShowCannotDetermineAutorouteAlertDialog()
@@ -203,69 +203,69 @@ internal partial class Module1
 		return TaskDialogs.ShowDestinationLineLockedAlertDialog((Control)null);
 	}
 
-	internal static unsafe std.aw* MoveAssignWString(std.aw* text, std.aw* right)
+	internal static unsafe std.wstring* MoveAssignWString(std.wstring* text, std.wstring* right)
 	{
 		if (text != right)
 		{
-			ays(text, true, 0ul);
-			bbl(text, right);
+			WStringTidy(text, true, 0ul);
+			WStringMoveAssign(text, right);
 		}
 		return text;
 	}
 
-	internal static unsafe void FreeObjectIdArray(ax* holder)
+	internal static unsafe void FreeObjectIdArray(ObjectIdBuffer* holder)
 	{
 		AcDbObjectId* ids = *(AcDbObjectId**)holder;
 		if (ids != null)
 		{
-			bvq((void*)ids);
+			deleteArray((void*)ids);
 		}
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool FreeObjectIdBuffer(ax* holder, AcDbObjectId* buffer, ulong count)
+	internal static unsafe bool FreeObjectIdBuffer(ObjectIdBuffer* holder, AcDbObjectId* buffer, ulong count)
 	{
 		if (buffer != null)
 		{
-			bvq((void*)buffer);
+			deleteArray((void*)buffer);
 		}
 		return true;
 	}
 
 	internal static unsafe AcString* AssignString(AcString* text, char* source)
 	{
-		return bxi(text, source);
+		return AcStringAssign(text, source);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool StringNotEquals(AcString* text, char* other)
 	{
-		return byr(text, other) != 0;
+		return AcStringCompare(text, other) != 0;
 	}
 
 	internal static void InitializePi4()
 	{
-		xd = Math.Atan(1d) * 4d;
+		pi4 = Math.Atan(1d) * 4d;
 	}
 
 	internal static void InitializeHalfValue1()
 	{
-		xq = xg * 0.5;
+		halfPi1 = piValue1 * 0.5;
 	}
 
 	internal static void InitializeCopiedValue1()
 	{
-		xv = xg;
+		piCopy1 = piValue1;
 	}
 
 	internal static void InitializeDoubledValue1()
 	{
-		xk = xv * 2d;
+		twoPi1 = piCopy1 * 2d;
 	}
 
 	internal static void InitializeAliasValue1()
 	{
-		xs = xx;
+		alias1 = aliasSource1;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -276,51 +276,51 @@ internal partial class Module1
 
 	internal static unsafe void DestroyParamValue(AQA_ParamValue* value)
 	{
-		bzj((AQA_Value*)value);
+		ValueDestructor((AQA_Value*)value);
 	}
 
-	internal static unsafe void DestroyContainer(bl* container)
+	internal static unsafe void DestroyContainer(ContainerHolder* container)
 	{
-		bcs((std.bp*)container);
+		ContainerDestructor((std.bp*)container);
 	}
 
-	internal static unsafe std.aw* AssignWString(std.aw* text, std.aw* right)
+	internal static unsafe std.wstring* AssignWString(std.wstring* text, std.wstring* right)
 	{
 		if (text != right)
 		{
-			ayr(text, right, 0ul, ulong.MaxValue);
+			WStringAssign(text, right, 0ul, ulong.MaxValue);
 		}
 		return text;
 	}
 
-	internal static unsafe void FreeIntArray(ey* holder)
+	internal static unsafe void FreeIntArray(IntBuffer* holder)
 	{
 		int* values = *(int**)holder;
 		if (values != null)
 		{
-			bvq((void*)values);
+			deleteArray((void*)values);
 		}
 	}
 
-	internal static unsafe void DestroyList(fp* list)
+	internal static unsafe void DestroyList(ListHolder* list)
 	{
-		bdk(list);
+		ListDestructor(list);
 	}
 
-	internal static unsafe fs* MoveRange(fs* first, fs* last, fs* destination, std.fu* allocator)
+	internal static unsafe RangeEntry* MoveRange(RangeEntry* first, RangeEntry* last, RangeEntry* destination, std.fu* allocator)
 	{
 		std._Nonscalar_ptr_iterator_tag tag = default(std._Nonscalar_ptr_iterator_tag);
-		return bdv(first, last, destination, allocator, tag);
+		return UninitializedMove(first, last, destination, allocator, tag);
 	}
 
 	internal static unsafe Acad.ErrorStatus OpenSupport(AcPpDb3dSupport** obj, AcDbObjectId id, AcDb.OpenMode mode, [MarshalAs(UnmanagedType.U1)] bool openErased)
 	{
-		return acdbOpenObject((AcDbObject**)obj, id, mode, openErased, cbe());
+		return acdbOpenObject((AcDbObject**)obj, id, mode, openErased, SupportDesc());
 	}
 
 	internal static void InitializePi5()
 	{
-		zq = Math.Atan(1d) * 4d;
+		pi5 = Math.Atan(1d) * 4d;
 	}
 
 	internal static unsafe void acppInitPipingValidationRules()
@@ -372,8 +372,8 @@ internal partial class Module1
 				{
 					AcPpValidationRuleGroup acPpValidationRuleGroup = new AcPpValidationRuleGroup();
 					acPpValidationRuleGroup.Guid = text4;
-					acPpValidationRuleGroup.Description = bdy(173u);
-					acPpValidationRuleGroup.Name = bdy(172u);
+					acPpValidationRuleGroup.Description = LoadResourceString(173u);
+					acPpValidationRuleGroup.Name = LoadResourceString(172u);
 					acPpValidationRuleGroup.RuleGuids.Add(text);
 					acPpValidationRuleGroup.RuleGuids.Add(text3);
 					acPpValidationRuleGroup.RuleGuids.Add(text2);
@@ -383,18 +383,18 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe void DeleteStringPointer(bg* holder)
+	internal static unsafe void DeleteStringPointer(StringPointer* holder)
 	{
 		AcString* text = *(AcString**)holder;
 		if (text != null)
 		{
-			bem(text, 3u);
+			AcStringDeletingDestructor(text, 3u);
 		}
 	}
 
 	internal static unsafe Acad.ErrorStatus OpenBlockTable(AcDbBlockTable** obj, AcDbObjectId id, AcDb.OpenMode mode, [MarshalAs(UnmanagedType.U1)] bool openErased)
 	{
-		return acdbOpenObject((AcDbObject**)obj, id, mode, openErased, cea());
+		return acdbOpenObject((AcDbObject**)obj, id, mode, openErased, BlockTableDesc());
 	}
 
 	internal static unsafe void ConstructTransparency(AcCmTransparency* transparency)
@@ -403,17 +403,17 @@ internal partial class Module1
 
 	internal static void InitializePi6()
 	{
-		ace = Math.Atan(1d) * 4d;
+		pi6 = Math.Atan(1d) * 4d;
 	}
 
 	internal static unsafe void DestroyTree(std.gj* tree)
 	{
-		bfi(tree);
+		TreeDestructor(tree);
 	}
 
 	internal static unsafe void DestroyTree(std.gy* tree)
 	{
-		bfo(tree);
+		TreeDestructor(tree);
 	}
 
 	internal static unsafe void FreeNodePointer(std.ha* holder)
@@ -444,30 +444,30 @@ internal partial class Module1
 		return iterator;
 	}
 
-	internal static unsafe void FreeBoolArray(bh* holder)
+	internal static unsafe void FreeBoolArray(BoolBuffer* holder)
 	{
 		bool* values = *(bool**)holder;
 		if (values != null)
 		{
-			bvq((void*)values);
+			deleteArray((void*)values);
 		}
 	}
 
-	internal static unsafe void FreeNozzleSubPartArray(gn* holder)
+	internal static unsafe void FreeNozzleSubPartArray(NozzleSubPartBuffer* holder)
 	{
 		AcPpDb3dNozzleSubPart** subParts = *(AcPpDb3dNozzleSubPart***)holder;
 		if (subParts != null)
 		{
-			bvq((void*)subParts);
+			deleteArray((void*)subParts);
 		}
 	}
 
-	internal static unsafe void DeleteReconnectInfoPointer(gq* holder)
+	internal static unsafe void DeleteReconnectInfoPointer(ReconnectInfoPointer* holder)
 	{
 		AcPp3dReconnectInfo* info = *(AcPp3dReconnectInfo**)holder;
 		if (info != null)
 		{
-			bhs(info, 3u);
+			ReconnectInfoDeletingDestructor(info, 3u);
 		}
 	}
 
@@ -482,51 +482,51 @@ internal partial class Module1
 		{
 			if (count > 288230376151711743ul || (memory = @new(count * 64ul)) == null)
 			{
-				bxw();
+				ThrowBadAlloc();
 				return null;
 			}
 		}
 		return (std.hk*)memory;
 	}
 
-	internal static unsafe void DestroyNodeHolder(gp* holder)
+	internal static unsafe void DestroyNodeHolder(NodeHolder* holder)
 	{
-		bgw(holder);
+		NodeHolderDestructor(holder);
 	}
 
 	internal static unsafe std.he* MoveNodes(std.he* first, std.he* last, std.he* destination, std.hl* allocator)
 	{
 		std._Nonscalar_ptr_iterator_tag tag = default(std._Nonscalar_ptr_iterator_tag);
-		return bid(first, last, destination, allocator, tag);
+		return UninitializedMove(first, last, destination, allocator, tag);
 	}
 
 	internal static unsafe Acad.ErrorStatus OpenEquipment(AcPpDb3dEquipment** obj, AcDbObjectId id, AcDb.OpenMode mode, [MarshalAs(UnmanagedType.U1)] bool openErased)
 	{
-		return acdbOpenObject((AcDbObject**)obj, id, mode, openErased, cez());
+		return acdbOpenObject((AcDbObject**)obj, id, mode, openErased, EquipmentDesc());
 	}
 
 	internal static void InitializePi7()
 	{
-		aed = Math.Atan(1d) * 4d;
+		pi7 = Math.Atan(1d) * 4d;
 	}
 
 	internal static void InitializePi8()
 	{
-		aem = Math.Atan(1d) * 4d;
+		pi8 = Math.Atan(1d) * 4d;
 	}
 
-	internal static unsafe void DeleteObjectIdArrayPointer(ew* holder)
+	internal static unsafe void DeleteObjectIdArrayPointer(ObjectIdBufferPointer* holder)
 	{
-		ax* array = *(ax**)holder;
+		ObjectIdBuffer* array = *(ObjectIdBuffer**)holder;
 		if (array != null)
 		{
-			bin(array, 3u);
+			ObjectIdBufferDeletingDestructor(array, 3u);
 		}
 	}
 
 	internal static void InitializePi9()
 	{
-		aer = Math.Atan(1d) * 4d;
+		pi9 = Math.Atan(1d) * 4d;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -548,12 +548,12 @@ internal partial class Module1
 
 	internal static unsafe void DestroySet(std.fi* set)
 	{
-		bis(set);
+		SetDestructor(set);
 	}
 
-	internal static unsafe void* DeleteWString(std.aw* text, uint flags)
+	internal static unsafe void* DeleteWString(std.wstring* text, uint flags)
 	{
-		ays(text, true, 0ul);
+		WStringTidy(text, true, 0ul);
 		if ((flags & 1u) != 0u)
 		{
 			delete((void*)text);
@@ -563,27 +563,27 @@ internal partial class Module1
 
 	internal static void InitializePi10()
 	{
-		afh = Math.Atan(1d) * 4d;
+		pi10 = Math.Atan(1d) * 4d;
 	}
 
 	internal static void InitializeHalfValue2()
 	{
-		afn = afi * 0.5;
+		halfPi2 = piValue2 * 0.5;
 	}
 
 	internal static void InitializeCopiedValue2()
 	{
-		afs = afi;
+		piCopy2 = piValue2;
 	}
 
 	internal static void InitializeDoubledValue2()
 	{
-		afk = afs * 2d;
+		twoPi2 = piCopy2 * 2d;
 	}
 
 	internal static void InitializeAliasValue2()
 	{
-		afp = afu;
+		alias2 = aliasSource2;
 	}
 
 	internal static unsafe void DestroyShowMenuUtil(Autodesk.ProcessPower.PnP3dSpecUI.c.__l15.ShowMenuUtil* menuUtil)
@@ -593,27 +593,27 @@ internal partial class Module1
 
 	internal static void InitializePi11()
 	{
-		agg = Math.Atan(1d) * 4d;
+		pi11 = Math.Atan(1d) * 4d;
 	}
 
 	internal static unsafe void DestroyEntity(AcDbEntity* entity)
 	{
-		clz((AcDbObject*)entity);
+		ObjectDestructor((AcDbObject*)entity);
 	}
 
 	internal static void InitializePi12()
 	{
-		ain = Math.Atan(1d) * 4d;
+		pi12 = Math.Atan(1d) * 4d;
 	}
 
 	internal static unsafe void DestroyCompassManagerStandardMode(AcPp3dCompassManagerStandardMode* manager)
 	{
-		bjo(manager);
+		CompassManagerStandardModeDestructor(manager);
 	}
 
 	internal static unsafe uint DraggerSetAttributes(AcPp3dEquipmentNozzleMoveCmd.Dragger* dragger, AcGiDrawableTraits* traits)
 	{
-		return cma((AcDbObject*)dragger, traits) | 68u;
+		return EntitySetAttributes((AcDbObject*)dragger, traits) | 68u;
 	}
 
 	internal static unsafe int DraggerWorldDraw(AcPp3dEquipmentNozzleMoveCmd.Dragger* dragger, AcGiWorldDraw* worldDraw)
@@ -632,7 +632,7 @@ internal partial class Module1
 
 	[DebuggerStepThrough]
 	[SecuritySafeCritical]
-	internal static unsafe it* ConstructEquipmentTypeRoot(it* root)
+	internal static unsafe EquipmentTypeRoot* ConstructEquipmentTypeRoot(EquipmentTypeRoot* root)
 	{
 		IntPtr handle = (IntPtr)GCHandle.Alloc(null);
 		*(void**)root = handle.ToPointer();
@@ -641,7 +641,7 @@ internal partial class Module1
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal static unsafe void DestroyEquipmentTypeRoot(it* root)
+	internal static unsafe void DestroyEquipmentTypeRoot(EquipmentTypeRoot* root)
 	{
 		GCHandle handle = (GCHandle)new IntPtr(*(void**)root);
 		handle.Free();
@@ -650,7 +650,7 @@ internal partial class Module1
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal static unsafe it* AssignEquipmentTypeRoot(it* root, EquipmentType equipmentType)
+	internal static unsafe EquipmentTypeRoot* AssignEquipmentTypeRoot(EquipmentTypeRoot* root, EquipmentType equipmentType)
 	{
 		GCHandle handle = (GCHandle)new IntPtr(*(void**)root);
 		handle.Target = equipmentType;
@@ -658,7 +658,7 @@ internal partial class Module1
 	}
 
 	[SecuritySafeCritical]
-	internal static unsafe EquipmentType GetEquipmentType(it* root)
+	internal static unsafe EquipmentType GetEquipmentType(EquipmentTypeRoot* root)
 	{
 		GCHandle handle = (GCHandle)new IntPtr(*(void**)root);
 		return (EquipmentType)handle.Target;
@@ -666,7 +666,7 @@ internal partial class Module1
 
 	[DebuggerStepThrough]
 	[SecuritySafeCritical]
-	internal static unsafe iu* ConstructUpdateParameterRoot(iu* root)
+	internal static unsafe UpdateParameterRoot* ConstructUpdateParameterRoot(UpdateParameterRoot* root)
 	{
 		IntPtr handle = (IntPtr)GCHandle.Alloc(null);
 		*(void**)root = handle.ToPointer();
@@ -675,7 +675,7 @@ internal partial class Module1
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal static unsafe void DestroyUpdateParameterRoot(iu* root)
+	internal static unsafe void DestroyUpdateParameterRoot(UpdateParameterRoot* root)
 	{
 		GCHandle handle = (GCHandle)new IntPtr(*(void**)root);
 		handle.Free();
@@ -684,7 +684,7 @@ internal partial class Module1
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal static unsafe iu* AssignUpdateParameterRoot(iu* root, UpdateParameterDelegate callback)
+	internal static unsafe UpdateParameterRoot* AssignUpdateParameterRoot(UpdateParameterRoot* root, UpdateParameterDelegate callback)
 	{
 		GCHandle handle = (GCHandle)new IntPtr(*(void**)root);
 		handle.Target = callback;
@@ -692,7 +692,7 @@ internal partial class Module1
 	}
 
 	[SecuritySafeCritical]
-	internal static unsafe UpdateParameterDelegate GetUpdateParameterDelegate(iu* root)
+	internal static unsafe UpdateParameterDelegate GetUpdateParameterDelegate(UpdateParameterRoot* root)
 	{
 		GCHandle handle = (GCHandle)new IntPtr(*(void**)root);
 		return (UpdateParameterDelegate)handle.Target;
@@ -706,7 +706,7 @@ internal partial class Module1
 
 	internal static unsafe void DestroyTree(std.ia* tree)
 	{
-		bmc(tree);
+		TreeDestructor(tree);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -729,7 +729,7 @@ internal partial class Module1
 
 	internal static unsafe void DestroyStringNode(std.iy* node)
 	{
-		bxg((AcString*)node);
+		AcStringDestructor((AcString*)node);
 	}
 
 	internal static unsafe void FreeNodePointer(std.io* holder)
@@ -764,21 +764,21 @@ internal partial class Module1
 		return iterator;
 	}
 
-	internal static unsafe void FreeDoubleArray(bi* holder)
+	internal static unsafe void FreeDoubleArray(DoubleBuffer* holder)
 	{
 		double* values = *(double**)holder;
 		if (values != null)
 		{
-			bvq((void*)values);
+			deleteArray((void*)values);
 		}
 	}
 
-	internal static unsafe void FreeDimDataArray(bk* holder)
+	internal static unsafe void FreeDimDataArray(DimDataBuffer* holder)
 	{
 		AcDbDimData** dimData = *(AcDbDimData***)holder;
 		if (dimData != null)
 		{
-			bvq((void*)dimData);
+			deleteArray((void*)dimData);
 		}
 	}
 
@@ -793,7 +793,7 @@ internal partial class Module1
 		{
 			if (count > 384307168202282325ul || (memory = @new(count * 48ul)) == null)
 			{
-				bxw();
+				ThrowBadAlloc();
 				return null;
 			}
 		}
@@ -807,7 +807,7 @@ internal partial class Module1
 		{
 			if (count > 192153584101141162ul || (memory = @new(count * 96ul)) == null)
 			{
-				bxw();
+				ThrowBadAlloc();
 				return null;
 			}
 		}
@@ -820,7 +820,7 @@ internal partial class Module1
 
 	internal static void InitializePi13()
 	{
-		akk = Math.Atan(1d) * 4d;
+		pi13 = Math.Atan(1d) * 4d;
 	}
 
 	internal static unsafe void DestroyEmptyContainer(std.jr* container)
@@ -829,7 +829,7 @@ internal partial class Module1
 
 	internal static unsafe void DestroyContainerBase(std.jq* container)
 	{
-		cmc((std._Container_base12*)container);
+		ContainerBaseDestructor((std._Container_base12*)container);
 	}
 
 	internal static unsafe void FreeContainerProxy(std.jp* container)
@@ -841,37 +841,37 @@ internal partial class Module1
 
 	internal static void InitializePi14()
 	{
-		all = Math.Atan(1d) * 4d;
+		pi14 = Math.Atan(1d) * 4d;
 	}
 
 	internal static void InitializeHalfValue3()
 	{
-		alv = alm * 0.5;
+		halfPi3 = piValue3 * 0.5;
 	}
 
 	internal static void InitializeCopiedValue3()
 	{
-		ama = alm;
+		piCopy3 = piValue3;
 	}
 
 	internal static void InitializeDoubledValue3()
 	{
-		alp = ama * 2d;
+		twoPi3 = piCopy3 * 2d;
 	}
 
 	internal static void InitializeAliasValue3()
 	{
-		alx = amc;
+		alias3 = aliasSource3;
 	}
 
 	internal static void InitializePi15()
 	{
-		anp = Math.Atan(1d) * 4d;
+		pi15 = Math.Atan(1d) * 4d;
 	}
 
 	internal static unsafe void DestroyCompassManagerAutoShow(AcPp3dCompassManagerAutoShow* manager)
 	{
-		ckz(*(void**)manager);
+		CompassManagerAutoShowDestructor(*(void**)manager);
 	}
 
 	internal static void InvokeEquipmentCommand(string member)
@@ -1003,7 +1003,7 @@ internal partial class Module1
 
 	internal static unsafe void* DeleteXData(AcPpDb3dXData* xData, uint flags)
 	{
-		bvu(xData);
+		XDataDestructor(xData);
 		if ((flags & 1u) != 0u)
 		{
 			delete((void*)xData);
@@ -1013,7 +1013,7 @@ internal partial class Module1
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal static unsafe void DestroyPartSizeRoot(ki* root)
+	internal static unsafe void DestroyPartSizeRoot(PartSizeRoot* root)
 	{
 		GCHandle handle = (GCHandle)new IntPtr(*(void**)root);
 		handle.Free();
@@ -1021,14 +1021,14 @@ internal partial class Module1
 	}
 
 	[SecuritySafeCritical]
-	internal static unsafe PartSizeProperties GetPartSizeProperties(ki* root)
+	internal static unsafe PartSizeProperties GetPartSizeProperties(PartSizeRoot* root)
 	{
 		GCHandle handle = (GCHandle)new IntPtr(*(void**)root);
 		return (PartSizeProperties)handle.Target;
 	}
 
 	[SecuritySafeCritical]
-	internal static unsafe PartSizeProperties GetPartSizeProperties2(ki* root)
+	internal static unsafe PartSizeProperties GetPartSizeProperties2(PartSizeRoot* root)
 	{
 		GCHandle handle = (GCHandle)new IntPtr(*(void**)root);
 		return (PartSizeProperties)handle.Target;
@@ -1036,7 +1036,7 @@ internal partial class Module1
 
 	internal static unsafe void DestroyXDataVector(std.kf* vector)
 	{
-		bps(vector);
+		XDataVectorDestructor(vector);
 	}
 
 	internal static unsafe void DeleteXDataPointer(std.kg* holder)
@@ -1044,7 +1044,7 @@ internal partial class Module1
 		AcPpDb3dXData* xData = *(AcPpDb3dXData**)holder;
 		if (xData != null)
 		{
-			bvu(xData);
+			XDataDestructor(xData);
 			delete((void*)xData);
 		}
 	}
@@ -1055,23 +1055,23 @@ internal partial class Module1
 		return iterator;
 	}
 
-	internal static unsafe void DeleteSubentPathPointer(ex* holder)
+	internal static unsafe void DeleteSubentPathPointer(SubentPathPointer* holder)
 	{
 		AcDbFullSubentPath* path = *(AcDbFullSubentPath**)holder;
 		if (path != null)
 		{
-			cmx(path, 3u);
+			SubentPathDeletingDestructor(path, 3u);
 		}
 	}
 
-	internal static unsafe int CopyName(a.ds* destination, char* source, ulong count)
+	internal static unsafe int CopyName(NameBuffer* destination, char* source, ulong count)
 	{
 		return wcsncpy_s((char*)destination, 64ul, source, count);
 	}
 
 	internal static void InitializePi16()
 	{
-		aru = Math.Atan(1d) * 4d;
+		pi16 = Math.Atan(1d) * 4d;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -1092,22 +1092,17 @@ internal partial class Module1
 
 	internal static unsafe void DestroySupportAddCmd(AcPp3dSupportAddCmd* command)
 	{
-		cok((AcPp3dFittingAddCmd*)command);
+		FittingAddCmdDestructor((AcPp3dFittingAddCmd*)command);
 	}
 
 	internal static void InitializePi17()
 	{
-		asq = Math.Atan(1d) * 4d;
+		pi17 = Math.Atan(1d) * 4d;
 	}
 
 	internal static void InitializePi18()
 	{
-		atc = Math.Atan(1d) * 4d;
-	}
-
-	internal static unsafe string bdy(uint id)
-	{
-		return LoadResourceString(id);
+		pi18 = Math.Atan(1d) * 4d;
 	}
 
 	internal static string LoadResourceString(uint id)
@@ -1135,8 +1130,8 @@ internal partial class Module1
 
 	private static System.Collections.Generic.Dictionary<uint, string> s_strings;
 
-	internal static double ov, tj, uk, xd, zq, ace, aed, aem, aer, afh, agg, ain, akk, all, anp, aru, asq, atc;
-	internal static double xg = Math.PI, afi = Math.PI, alm = Math.PI, ats = Math.PI;
-	internal static double xx, afu, amc;
-	internal static double xq, xv, xk, xs, afn, afs, afk, afp, alv, ama, alp, alx;
+	internal static double pi1, pi2, pi3, pi4, pi5, pi6, pi7, pi8, pi9, pi10, pi11, pi12, pi13, pi14, pi15, pi16, pi17, pi18;
+	internal static double piValue1 = Math.PI, piValue2 = Math.PI, piValue3 = Math.PI, piValue4 = Math.PI;
+	internal static double aliasSource1, aliasSource2, aliasSource3;
+	internal static double halfPi1, piCopy1, twoPi1, alias1, halfPi2, piCopy2, twoPi2, alias2, halfPi3, piCopy3, twoPi3, alias3;
 }

@@ -23,7 +23,7 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 		{
 			get
 			{
-				return Module1.crz(GetImpObj());
+				return Module1.AutoRoutePathCount(GetImpObj());
 			}
 		}
 
@@ -31,22 +31,22 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 		{
 			get
 			{
-				return Module1.csa(GetImpObj());
+				return Module1.AutoRouteCurrentPath(GetImpObj());
 			}
 			set
 			{
-				Module1.csb(GetImpObj(), value);
+				Module1.AutoRouteSetCurrentPath(GetImpObj(), value);
 			}
 		}
 
 		public unsafe void Preview()
 		{
-			Module1.csc(GetImpObj());
+			Module1.AutoRoutePreview(GetImpObj());
 		}
 
 		public unsafe void EndPreview()
 		{
-			Module1.csd(GetImpObj());
+			Module1.AutoRouteEndPreview(GetImpObj());
 		}
 	}
 

@@ -23,18 +23,18 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 		public unsafe bool CopyParamsFrom(ParametricPart paramPart)
 		{
 			AcPp3dParametricPart* obj = (AcPp3dParametricPart*)(void*)paramPart.UnmanagedObject;
-			return Module1.ccp(GetImpObj(), obj);
+			return Module1.BentPipeCopyParamsFrom(GetImpObj(), obj);
 		}
 
 		public override unsafe double Radius
 		{
 			get
 			{
-				return Module1.cvn(GetImpObj());
+				return Module1.BentPipeRadius(GetImpObj());
 			}
 			set
 			{
-				Module1.cck(GetImpObj(), value);
+				Module1.BentPipeSetRadius(GetImpObj(), value);
 			}
 		}
 
@@ -42,11 +42,11 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 		{
 			get
 			{
-				return Module1.cvo(GetImpObj());
+				return Module1.BentPipeL1(GetImpObj());
 			}
 			set
 			{
-				Module1.ccl(GetImpObj(), value);
+				Module1.BentPipeSetL1(GetImpObj(), value);
 			}
 		}
 
@@ -54,11 +54,11 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 		{
 			get
 			{
-				return Module1.cvp(GetImpObj());
+				return Module1.BentPipeL2(GetImpObj());
 			}
 			set
 			{
-				Module1.ccm(GetImpObj(), value);
+				Module1.BentPipeSetL2(GetImpObj(), value);
 			}
 		}
 
@@ -66,7 +66,7 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 		{
 			get
 			{
-				return new string(Module1.cvq(GetImpObj()));
+				return new string(Module1.BentPipePartSizeLongDesc(GetImpObj()));
 			}
 		}
 
@@ -74,7 +74,7 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 		{
 			get
 			{
-				return Module1.cvr(GetImpObj());
+				return Module1.BentPipeND(GetImpObj());
 			}
 		}
 
@@ -83,12 +83,12 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 			[return: MarshalAs(UnmanagedType.U1)]
 			get
 			{
-				return Module1.cvs(GetImpObj());
+				return Module1.BentPipeCheckMaxAngle(GetImpObj());
 			}
 			[param: MarshalAs(UnmanagedType.U1)]
 			set
 			{
-				Module1.ccq(GetImpObj(), value);
+				Module1.BentPipeSetCheckMaxAngle(GetImpObj(), value);
 			}
 		}
 
@@ -104,7 +104,7 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 
 		public static void ClearSizeParamCache()
 		{
-			Module1.cvt();
+			Module1.BentPipeClearSizeParamCache();
 		}
 	}
 

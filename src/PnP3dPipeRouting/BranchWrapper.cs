@@ -47,7 +47,7 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 		{
 			get
 			{
-				switch (Module1.cua(GetImpObj()))
+				switch (Module1.BranchPartType(GetImpObj()))
 				{
 				case AcPp3dBranchPart.EPartType.ePartPipe:
 					return EPartType.ePartPipe;
@@ -81,7 +81,7 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 					if (ptr != null)
 					{
 						*(long*)ptr = 0L;
-						ptr2 = Module1.bwp(ptr, Module1.cub(GetImpObj()));
+						ptr2 = Module1.PortAssign(ptr, Module1.BranchPartPort(GetImpObj()));
 						flag = true;
 					}
 					else
@@ -106,7 +106,7 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 		{
 			get
 			{
-				return Module1.cuc(GetImpObj());
+				return Module1.BranchPartOuterDiameter(GetImpObj());
 			}
 		}
 
@@ -114,7 +114,7 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 		{
 			get
 			{
-				return Module1.cue(GetImpObj());
+				return Module1.BranchPartBranchCount(GetImpObj());
 			}
 		}
 
@@ -122,11 +122,11 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 		{
 			get
 			{
-				return Module1.cuf(GetImpObj());
+				return Module1.BranchPartCurrentBranch(GetImpObj());
 			}
 			set
 			{
-				if (!Module1.cug(GetImpObj(), value))
+				if (!Module1.BranchPartSetCurrentBranch(GetImpObj(), value))
 				{
 					throw new System.Exception();
 				}
@@ -137,7 +137,7 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 		{
 			get
 			{
-				switch (Module1.cuo(GetImpObj()))
+				switch (Module1.BranchPartBranchType(GetImpObj()))
 				{
 				case AcPp3dBranchItem.EBranchType.eBranchAsset:
 					return EBranchType.eBranchAsset;
@@ -167,7 +167,7 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 					if (ptr != null)
 					{
 						*(long*)ptr = 0L;
-						ptr2 = Module1.bwp(ptr, Module1.cuk(GetImpObj()));
+						ptr2 = Module1.PortAssign(ptr, Module1.BranchPartBranchEndPort(GetImpObj()));
 						flag = true;
 					}
 					else
@@ -200,7 +200,7 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 					if (ptr != null)
 					{
 						*(long*)ptr = 0L;
-						ptr2 = Module1.bwp(ptr, Module1.cun(GetImpObj()));
+						ptr2 = Module1.PortAssign(ptr, Module1.BranchPartBranchDynamicPort(GetImpObj()));
 						flag = true;
 					}
 					else
@@ -226,7 +226,7 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 			[return: MarshalAs(UnmanagedType.U1)]
 			get
 			{
-				return Module1.cui(GetImpObj());
+				return Module1.BranchPartCanRotate(GetImpObj());
 			}
 		}
 

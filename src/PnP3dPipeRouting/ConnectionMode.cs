@@ -9,7 +9,7 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 		[return: MarshalAs(UnmanagedType.U1)]
 		public static bool canMoveUnparallel()
 		{
-			return Module1.cqp();
+			return Module1.ConnectModeCanMoveUnparallel();
 		}
 	}
 

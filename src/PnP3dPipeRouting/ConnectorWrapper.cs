@@ -29,11 +29,11 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 		{
 			get
 			{
-				return Module1.ctn((AcPp3dRoutePath*)GetImpObj());
+				return Module1.RoutePathSlopeTolerance((AcPp3dRoutePath*)GetImpObj());
 			}
 			set
 			{
-				Module1.cto((AcPp3dRoutePath*)GetImpObj(), value);
+				Module1.RoutePathSetSlopeTolerance((AcPp3dRoutePath*)GetImpObj(), value);
 			}
 		}
 
@@ -41,30 +41,30 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 		{
 			get
 			{
-				return Module1.ctp((AcPp3dRoutePath*)GetImpObj());
+				return Module1.RoutePathOffsetTolerance((AcPp3dRoutePath*)GetImpObj());
 			}
 			set
 			{
-				Module1.ctq((AcPp3dRoutePath*)GetImpObj(), value);
+				Module1.RoutePathSetOffsetTolerance((AcPp3dRoutePath*)GetImpObj(), value);
 			}
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public override unsafe bool GetOverrideLastPort()
 		{
-			return Module1.ctk((AcPp3dRoutePath*)GetImpObj());
+			return Module1.RoutePathOverrideLastPort((AcPp3dRoutePath*)GetImpObj());
 		}
 
 		public override unsafe void ClearOverrideLastPort()
 		{
-			Module1.ctl((AcPp3dRoutePath*)GetImpObj());
+			Module1.RoutePathClearOverrideLastPort((AcPp3dRoutePath*)GetImpObj());
 		}
 
 		public virtual unsafe string Spec
 		{
 			get
 			{
-				return new string(Module1.csy(GetImpObj()));
+				return new string(Module1.JointSpec(GetImpObj()));
 			}
 		}
 
@@ -73,7 +73,7 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 			[return: MarshalAs(UnmanagedType.U1)]
 			get
 			{
-				return Module1.cta(GetImpObj());
+				return Module1.JointConnected(GetImpObj());
 			}
 		}
 
@@ -81,14 +81,14 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 		{
 			get
 			{
-				return new string(Module1.ctb(GetImpObj()));
+				return new string(Module1.JointName(GetImpObj()));
 			}
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public static unsafe bool HasConnection(PartSizeProperties part1, Autodesk.ProcessPower.PnP3dObjects.Port port1, PartSizeProperties part2, Autodesk.ProcessPower.PnP3dObjects.Port port2)
 		{
-			return Module1.ctd((AcPp3dPartSizeProperties*)(void*)((DisposableWrapper)part1).UnmanagedObject, (AcPp3dPort*)(void*)((DisposableWrapper)port1).UnmanagedObject, (AcPp3dPartSizeProperties*)(void*)((DisposableWrapper)part2).UnmanagedObject, (AcPp3dPort*)(void*)((DisposableWrapper)port2).UnmanagedObject);
+			return Module1.PortsConnected((AcPp3dPartSizeProperties*)(void*)((DisposableWrapper)part1).UnmanagedObject, (AcPp3dPort*)(void*)((DisposableWrapper)port1).UnmanagedObject, (AcPp3dPartSizeProperties*)(void*)((DisposableWrapper)part2).UnmanagedObject, (AcPp3dPort*)(void*)((DisposableWrapper)port2).UnmanagedObject);
 		}
 
 		public Pair FirstCreatedPort

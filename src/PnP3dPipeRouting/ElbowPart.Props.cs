@@ -6,7 +6,7 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 	{
 		public unsafe PartSizeProperties PartSizeProperties
 		{
-			get { return PartSizeProperties.FromUnmanaged(new System.IntPtr(Module1.cva(GetImpObj()))); }
+			get { return PartSizeProperties.FromUnmanaged(new System.IntPtr(Module1.ElbowSpecPartSizeProperties(GetImpObj()))); }
 		}
 	}
 }

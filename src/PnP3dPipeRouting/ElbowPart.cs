@@ -23,7 +23,7 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 		{
 			get
 			{
-				return Module1.cuy(GetImpObj());
+				return Module1.ElbowSpecAngle(GetImpObj());
 			}
 		}
 
@@ -31,7 +31,7 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 		{
 			get
 			{
-				return Module1.cuz(GetImpObj());
+				return Module1.ElbowSpecOuterDiameter(GetImpObj());
 			}
 		}
 
@@ -47,7 +47,7 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 					if (ptr != null)
 					{
 						*(long*)ptr = 0L;
-						ptr2 = Module1.bwp(ptr, Module1.cvb(GetImpObj()));
+						ptr2 = Module1.PortAssign(ptr, Module1.ElbowSpecStartPort(GetImpObj()));
 						flag = true;
 					}
 					else
@@ -80,7 +80,7 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 					if (ptr != null)
 					{
 						*(long*)ptr = 0L;
-						ptr2 = Module1.bwp(ptr, Module1.cvc(GetImpObj()));
+						ptr2 = Module1.PortAssign(ptr, Module1.ElbowSpecEndPort(GetImpObj()));
 						flag = true;
 					}
 					else
@@ -105,7 +105,7 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 		{
 			get
 			{
-				return Module1.cve(GetImpObj());
+				return Module1.ElbowSpecRadius(GetImpObj());
 			}
 		}
 
@@ -114,7 +114,7 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 			[return: MarshalAs(UnmanagedType.U1)]
 			get
 			{
-				return Module1.cuw(GetImpObj());
+				return Module1.ElbowSpecCanCutback(GetImpObj());
 			}
 		}
 
@@ -123,13 +123,13 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 			[return: MarshalAs(UnmanagedType.U1)]
 			get
 			{
-				return Module1.cvf(GetImpObj());
+				return Module1.ElbowSpecAsymmetric(GetImpObj());
 			}
 		}
 
 		public unsafe ElbowWrapper CreateElbow()
 		{
-			AcPp3dElbowWrapper* ptr = Module1.cvg(GetImpObj());
+			AcPp3dElbowWrapper* ptr = Module1.ElbowSpecCreateElbow(GetImpObj());
 			if (ptr == null)
 			{
 				return null;
@@ -142,7 +142,7 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 
 		public unsafe CutbackElbow CreateCutbackElbow(double angle)
 		{
-			AcPp3dCutbackElbow* value = Module1.cvh(GetImpObj(), angle);
+			AcPp3dCutbackElbow* value = Module1.ElbowSpecCreateCutbackElbow(GetImpObj(), angle);
 			return new CutbackElbow(new IntPtr(value), true);
 		}
 	}

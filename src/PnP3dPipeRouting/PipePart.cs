@@ -23,7 +23,7 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 		{
 			get
 			{
-				return Module1.cqu(GetImpObj());
+				return Module1.PipeSpecOuterDiameter(GetImpObj());
 			}
 		}
 
@@ -31,7 +31,7 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 		{
 			get
 			{
-				return Module1.cqw(GetImpObj());
+				return Module1.PipeSpecStartOffset(GetImpObj());
 			}
 		}
 
@@ -39,7 +39,7 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 		{
 			get
 			{
-				return Module1.cqx(GetImpObj());
+				return Module1.PipeSpecEndOffset(GetImpObj());
 			}
 		}
 
@@ -47,7 +47,7 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 		{
 			get
 			{
-				return new string(Module1.cqy(GetImpObj()));
+				return new string(Module1.PipeSpecStartPortName(GetImpObj()));
 			}
 		}
 
@@ -55,7 +55,7 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 		{
 			get
 			{
-				return new string(Module1.cqz(GetImpObj()));
+				return new string(Module1.PipeSpecEndPortName(GetImpObj()));
 			}
 		}
 
@@ -64,7 +64,7 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 			[return: MarshalAs(UnmanagedType.U1)]
 			get
 			{
-				return Module1.cra(GetImpObj());
+				return Module1.PipeSpecAsymmetric(GetImpObj());
 			}
 		}
 
@@ -72,7 +72,7 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 		{
 			get
 			{
-				return Module1.crb(GetImpObj());
+				return Module1.PipeSpecMaxLength(GetImpObj());
 			}
 		}
 
@@ -80,7 +80,7 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 		{
 			get
 			{
-				return Module1.crc(GetImpObj());
+				return Module1.PipeSpecMinLength(GetImpObj());
 			}
 		}
 
@@ -89,19 +89,19 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 			[return: MarshalAs(UnmanagedType.U1)]
 			get
 			{
-				return Module1.crd(GetImpObj());
+				return Module1.PipeSpecCanBend(GetImpObj());
 			}
 		}
 
 		public unsafe PipeWrapper CreatePipe()
 		{
-			AcPp3dPipeWrapper* value = Module1.cre(GetImpObj());
+			AcPp3dPipeWrapper* value = Module1.PipeSpecCreatePipe(GetImpObj());
 			return new PipeWrapper(new IntPtr(value), true);
 		}
 
 		public unsafe BentPipe CreateBend(double angle)
 		{
-			AcPp3dBentPipe* value = Module1.crf(GetImpObj(), angle);
+			AcPp3dBentPipe* value = Module1.PipeSpecCreateBend(GetImpObj(), angle);
 			return new BentPipe(new IntPtr(value), true);
 		}
 	}

@@ -23,7 +23,7 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 		{
 			get
 			{
-				return new string(Module1.crn(GetImpObj()));
+				return new string(Module1.ReducerStartEndType(GetImpObj()));
 			}
 		}
 
@@ -31,7 +31,7 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 		{
 			get
 			{
-				return new string(Module1.cro(GetImpObj()));
+				return new string(Module1.ReducerEndEndType(GetImpObj()));
 			}
 		}
 
@@ -40,7 +40,7 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 			[return: MarshalAs(UnmanagedType.U1)]
 			get
 			{
-				return Module1.crp(GetImpObj());
+				return Module1.ReducerReversed(GetImpObj());
 			}
 		}
 
@@ -49,7 +49,7 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 			[return: MarshalAs(UnmanagedType.U1)]
 			get
 			{
-				return Module1.crq(GetImpObj());
+				return Module1.ReducerConcentric(GetImpObj());
 			}
 		}
 	}

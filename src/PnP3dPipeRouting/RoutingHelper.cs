@@ -18,7 +18,7 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 				double num = position.DistanceTo(position2);
 				Point3d position3 = attachToPort.Position;
 				Vector3d direction = attachToPort.Direction;
-				Matrix3d matrix3d2 = Matrix3d.Rotation(Module1.ats, direction, position3);
+				Matrix3d matrix3d2 = Matrix3d.Rotation(Module1.piValue4, direction, position3);
 				position = position.TransformBy(matrix3d2);
 				Point3d position4 = toReferencePort.Position;
 				if (position.DistanceTo(position4) < num)

@@ -95,7 +95,7 @@ namespace Autodesk.ProcessPower.PnP3dTagUtil
   public partial class PnP3dTagFormat
   {
     static unsafe void* NativeNew(int size) => Module1.@new((ulong)size);
-    static unsafe AcString* ConstructAcString(AcString* mem, char* s) => Module1.bxi(mem, s);
+    static unsafe AcString* ConstructAcString(AcString* mem, char* s) => Module1.AcStringAssign(mem, s);
     static unsafe void NativeDelete(void* p) => Module1.delete(p);
   }
 }

@@ -1,7 +1,7 @@
 // Stand-in for the module's native half: the CRT/STL/ObjectARX helpers and the accessors of the
-// Plant 3D native objects that Module1 calls under their obfuscated names. Memory is really
-// allocated and freed (Marshal); accessors read and write the fields of the structs in
-// NativeTypes.cs; destructors of containers that nothing here builds do nothing. Not Autodesk's code.
+// Plant 3D native objects that Module1 calls. Memory is really allocated and freed (Marshal);
+// accessors read and write the fields of the structs in NativeTypes.cs; destructors of containers
+// that nothing here builds do nothing. Not Autodesk's code.
 using System;
 using System.Runtime.InteropServices;
 using Autodesk.AutoCAD.DatabaseServices;
@@ -10,29 +10,29 @@ internal partial class Module1
 {
   #region memory, strings, STL
 
-  internal static unsafe void* bwe(ulong size) => Marshal.AllocHGlobal((IntPtr)(long)size).ToPointer();
-  internal static unsafe void bwf(void* p) => Marshal.FreeHGlobal((IntPtr)p);
+  internal static unsafe void* malloc(ulong size) => Marshal.AllocHGlobal((IntPtr)(long)size).ToPointer();
+  internal static unsafe void free(void* p) => Marshal.FreeHGlobal((IntPtr)p);
 
   /// <summary>operator new: zeroed memory.</summary>
   internal static unsafe void* @new(ulong size)
   {
-    byte* p = (byte*)bwe(size);
+    byte* p = (byte*)malloc(size);
     for (ulong i = 0; i < size; i++) p[i] = 0;
     return p;
   }
 
   internal static unsafe void delete(void* pointer)
   {
-    if (pointer != null) bwf(pointer);
+    if (pointer != null) free(pointer);
   }
 
-  internal static unsafe void bvq(void* p) => delete(p);
-  internal static void bxw() => throw new OutOfMemoryException();
+  internal static unsafe void deleteArray(void* p) => delete(p);
+  internal static void ThrowBadAlloc() => throw new OutOfMemoryException();
 
   internal static unsafe char* NewWideString(string text)
   {
     if (text == null) return null;
-    char* s = (char*)bwe((ulong)(text.Length + 1) * 2);
+    char* s = (char*)malloc((ulong)(text.Length + 1) * 2);
     for (int i = 0; i < text.Length; i++) s[i] = text[i];
     s[text.Length] = '\0';
     return s;
@@ -45,15 +45,15 @@ internal partial class Module1
     return n;
   }
 
-  internal static unsafe char* bxh(AcString* s)
+  internal static unsafe char* AcStringBuffer(AcString* s)
   {
     if (s->m_buffer == null) s->m_buffer = NewWideString(string.Empty);
     return s->m_buffer;
   }
 
-  internal static unsafe AcString* bxi(AcString* s, AcString* src) => bxi(s, src->m_buffer);
+  internal static unsafe AcString* AcStringAssign(AcString* s, AcString* src) => AcStringAssign(s, src->m_buffer);
 
-  internal static unsafe AcString* bxi(AcString* s, char* src)
+  internal static unsafe AcString* AcStringAssign(AcString* s, char* src)
   {
     char* old = s->m_buffer;
     string text = src == null ? string.Empty : new string(src);
@@ -63,10 +63,10 @@ internal partial class Module1
     return s;
   }
 
-  internal static unsafe int byr(AcString* s, char* other) =>
+  internal static unsafe int AcStringCompare(AcString* s, char* other) =>
     string.CompareOrdinal(s->m_buffer == null ? string.Empty : new string(s->m_buffer), other == null ? string.Empty : new string(other));
 
-  internal static unsafe void bxg(AcString* s)
+  internal static unsafe void AcStringDestructor(AcString* s)
   {
     delete(s->m_buffer);
     s->m_buffer = null;
@@ -74,21 +74,21 @@ internal partial class Module1
   }
 
   /// <summary>Vector-deleting destructor of an AcString: destroys it, then frees it (flag bit 1).</summary>
-  internal static unsafe void* bem(AcString* s, uint flags)
+  internal static unsafe void* AcStringDeletingDestructor(AcString* s, uint flags)
   {
-    bxg(s);
+    AcStringDestructor(s);
     if ((flags & 1u) != 0u) delete(s);
     return s;
   }
 
-  internal static unsafe void ays(std.aw* s, bool built, ulong newSize)
+  internal static unsafe void WStringTidy(std.wstring* s, bool built, ulong newSize)
   {
     if (built) delete(s->m_ptr);
     s->m_ptr = null;
     s->m_size = 0;
   }
 
-  internal static unsafe std.aw* ayr(std.aw* s, std.aw* right, ulong pos, ulong count)
+  internal static unsafe std.wstring* WStringAssign(std.wstring* s, std.wstring* right, ulong pos, ulong count)
   {
     ulong n = Math.Min(count, right->m_size - Math.Min(pos, right->m_size));
     char* old = s->m_ptr;
@@ -98,7 +98,7 @@ internal partial class Module1
     return s;
   }
 
-  internal static unsafe void bbl(std.aw* s, std.aw* right)
+  internal static unsafe void WStringMoveAssign(std.wstring* s, std.wstring* right)
   {
     s->m_ptr = right->m_ptr;
     s->m_size = right->m_size;
@@ -107,7 +107,7 @@ internal partial class Module1
   }
 
   /// <summary>Vector-deleting destructor of a port: frees its data, then the port.</summary>
-  internal static unsafe void* azy(AcPp3dPort* p, uint flags)
+  internal static unsafe void* PortDeletingDestructor(AcPp3dPort* p, uint flags)
   {
     delete(p->m_impl);
     p->m_impl = null;
@@ -115,51 +115,51 @@ internal partial class Module1
     return p;
   }
 
-  internal static unsafe void* azz(AcPp3dConnection* p, uint flags)
+  internal static unsafe void* ConnectionDeletingDestructor(AcPp3dConnection* p, uint flags)
   {
-    azy(&p->m_port, 0u);
+    PortDeletingDestructor(&p->m_port, 0u);
     if ((flags & 1u) != 0u) delete(p);
     return p;
   }
 
-  internal static unsafe void* bhs(AcPp3dReconnectInfo* p, uint flags) { if ((flags & 1u) != 0u) delete(p); return p; }
-  internal static unsafe void* bin(ax* p, uint flags) { if ((flags & 1u) != 0u) delete(p); return p; }
-  internal static unsafe void* cmx(AcDbFullSubentPath* p, uint flags) { if ((flags & 1u) != 0u) delete(p); return p; }
+  internal static unsafe void* ReconnectInfoDeletingDestructor(AcPp3dReconnectInfo* p, uint flags) { if ((flags & 1u) != 0u) delete(p); return p; }
+  internal static unsafe void* ObjectIdBufferDeletingDestructor(ObjectIdBuffer* p, uint flags) { if ((flags & 1u) != 0u) delete(p); return p; }
+  internal static unsafe void* SubentPathDeletingDestructor(AcDbFullSubentPath* p, uint flags) { if ((flags & 1u) != 0u) delete(p); return p; }
 
-  internal static unsafe void bai(WritableAcDbObject* o) { }
-  internal static unsafe void bat(fc* h) { }
-  internal static unsafe void bcs(std.bp* c) { }
-  internal static unsafe void bdk(fp* l) { }
-  internal static unsafe void bfi(std.gj* t) { }
-  internal static unsafe void bfo(std.gy* t) { }
-  internal static unsafe void bmc(std.ia* t) { }
-  internal static unsafe void bgw(gp* h) { }
-  internal static unsafe void bis(std.fi* s) { }
-  internal static unsafe void bps(std.kf* v) { }
-  internal static unsafe void bvu(AcPpDb3dXData* x) { }
-  internal static unsafe void bzj(AQA_Value* v) { }
-  internal static unsafe void bjo(AcPp3dCompassManagerStandardMode* m) { }
-  internal static unsafe void ckz(void* p) { }
-  internal static unsafe void clz(AcDbObject* o) { }
-  internal static unsafe void cmc(std._Container_base12* c) { }
+  internal static unsafe void WritableObjectDestructor(WritableAcDbObject* o) { }
+  internal static unsafe void ObjectHolderDestructor(ObjectHolder* h) { }
+  internal static unsafe void ContainerDestructor(std.bp* c) { }
+  internal static unsafe void ListDestructor(ListHolder* l) { }
+  internal static unsafe void TreeDestructor(std.gj* t) { }
+  internal static unsafe void TreeDestructor(std.gy* t) { }
+  internal static unsafe void TreeDestructor(std.ia* t) { }
+  internal static unsafe void NodeHolderDestructor(NodeHolder* h) { }
+  internal static unsafe void SetDestructor(std.fi* s) { }
+  internal static unsafe void XDataVectorDestructor(std.kf* v) { }
+  internal static unsafe void XDataDestructor(AcPpDb3dXData* x) { }
+  internal static unsafe void ValueDestructor(AQA_Value* v) { }
+  internal static unsafe void CompassManagerStandardModeDestructor(AcPp3dCompassManagerStandardMode* m) { }
+  internal static unsafe void CompassManagerAutoShowDestructor(void* p) { }
+  internal static unsafe void ObjectDestructor(AcDbObject* o) { }
+  internal static unsafe void ContainerBaseDestructor(std._Container_base12* c) { }
   internal static unsafe void cmd(std._Container_base12* c) { }
-  internal static unsafe void cok(AcPp3dFittingAddCmd* c) { }
+  internal static unsafe void FittingAddCmdDestructor(AcPp3dFittingAddCmd* c) { }
 
   /// <summary>Moves [first, last) to dest (one pointer each) and returns the end of dest.</summary>
-  internal static unsafe fs* bdv(fs* first, fs* last, fs* dest, std.fu* al, std._Nonscalar_ptr_iterator_tag tag)
+  internal static unsafe RangeEntry* UninitializedMove(RangeEntry* first, RangeEntry* last, RangeEntry* dest, std.fu* al, std._Nonscalar_ptr_iterator_tag tag)
   {
     for (; first != last; first++, dest++) *dest = *first;
     return dest;
   }
 
-  internal static unsafe std.he* bid(std.he* first, std.he* last, std.he* dest, std.hl* al, std._Nonscalar_ptr_iterator_tag tag)
+  internal static unsafe std.he* UninitializedMove(std.he* first, std.he* last, std.he* dest, std.hl* al, std._Nonscalar_ptr_iterator_tag tag)
   {
     for (; first != last; first++, dest++) *dest = *first;
     return dest;
   }
 
   /// <summary>Base AcDbEntity::subSetAttributes: no drawable flags of its own.</summary>
-  internal static unsafe uint cma(AcDbObject* o, AcGiDrawableTraits* t) => t->m_flags;
+  internal static unsafe uint EntitySetAttributes(AcDbObject* o, AcGiDrawableTraits* t) => t->m_flags;
 
   internal static unsafe int wcsncpy_s(char* dst, ulong dstSize, char* src, ulong count)
   {
@@ -195,11 +195,11 @@ internal partial class Module1
     return s_classes + index;
   }
 
-  internal static unsafe AcRxClass* bwk() => ClassDesc(0);
-  internal static unsafe AcRxClass* bwb() => ClassDesc(1);
-  internal static unsafe AcRxClass* cbe() => ClassDesc(2);
-  internal static unsafe AcRxClass* cea() => ClassDesc(3);
-  internal static unsafe AcRxClass* cez() => ClassDesc(4);
+  internal static unsafe AcRxClass* PartDesc() => ClassDesc(0);
+  internal static unsafe AcRxClass* BlockTableRecordDesc() => ClassDesc(1);
+  internal static unsafe AcRxClass* SupportDesc() => ClassDesc(2);
+  internal static unsafe AcRxClass* BlockTableDesc() => ClassDesc(3);
+  internal static unsafe AcRxClass* EquipmentDesc() => ClassDesc(4);
 
   static bool IsKindOf(DBObject o, string className)
   {
@@ -228,7 +228,7 @@ internal partial class Module1
   }
 
   /// <summary>The drawing has no block table object of its own here: the table is the database's block records.</summary>
-  internal static unsafe Acad.ErrorStatus bxk(AcDbDatabase* db, AcDbBlockTable** table, AcDb.OpenMode mode)
+  internal static unsafe Acad.ErrorStatus DatabaseGetBlockTable(AcDbDatabase* db, AcDbBlockTable** table, AcDb.OpenMode mode)
   {
     *table = (AcDbBlockTable*)@new((ulong)sizeof(AcDbBlockTable));
     return Acad.ErrorStatus.eOk;

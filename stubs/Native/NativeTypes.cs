@@ -129,38 +129,36 @@ public unsafe struct AcPp3dEquipmentNozzleMoveCmd
 }
 
 // ---- module-local holders (one pointer each) ----
-public unsafe struct az { public AcPp3dPort* m_ptr; }
-public unsafe struct bb { public AcPp3dPort* m_ptr; }
-public unsafe struct bc { public AcPp3dConnection* m_ptr; }
-public unsafe struct bm { public AcPp3dConnection* m_ptr; }
-public unsafe struct ax { public AcDbObjectId* m_ptr; }
-public unsafe struct bg { public AcString* m_ptr; }
-public unsafe struct bh { public bool* m_ptr; }
-public unsafe struct bi { public double* m_ptr; }
-public unsafe struct bk { public AcDbDimData** m_ptr; }
-public unsafe struct bl { public void* m_ptr; }
-public unsafe struct ew { public ax* m_ptr; }
-public unsafe struct ex { public AcDbFullSubentPath* m_ptr; }
-public unsafe struct ey { public int* m_ptr; }
-public unsafe struct fc { public void* m_ptr; }
-public unsafe struct fp { public void* m_ptr; }
-public unsafe struct fs { public void* m_ptr; }
-public unsafe struct gn { public AcPpDb3dNozzleSubPart** m_ptr; }
-public unsafe struct gp { public void* m_ptr; }
-public unsafe struct gq { public AcPp3dReconnectInfo* m_ptr; }
+public unsafe struct PortBufferHolder { public AcPp3dPort* m_ptr; }
+public unsafe struct PortBuffer { public AcPp3dPort* m_ptr; }
+public unsafe struct ConnectionBufferHolder { public AcPp3dConnection* m_ptr; }
+public unsafe struct ConnectionBuffer { public AcPp3dConnection* m_ptr; }
+public unsafe struct ObjectIdBuffer { public AcDbObjectId* m_ptr; }
+public unsafe struct StringPointer { public AcString* m_ptr; }
+public unsafe struct BoolBuffer { public bool* m_ptr; }
+public unsafe struct DoubleBuffer { public double* m_ptr; }
+public unsafe struct DimDataBuffer { public AcDbDimData** m_ptr; }
+public unsafe struct ContainerHolder { public void* m_ptr; }
+public unsafe struct ObjectIdBufferPointer { public ObjectIdBuffer* m_ptr; }
+public unsafe struct SubentPathPointer { public AcDbFullSubentPath* m_ptr; }
+public unsafe struct IntBuffer { public int* m_ptr; }
+public unsafe struct ObjectHolder { public void* m_ptr; }
+public unsafe struct ListHolder { public void* m_ptr; }
+public unsafe struct RangeEntry { public void* m_ptr; }
+public unsafe struct NozzleSubPartBuffer { public AcPpDb3dNozzleSubPart** m_ptr; }
+public unsafe struct NodeHolder { public void* m_ptr; }
+public unsafe struct ReconnectInfoPointer { public AcPp3dReconnectInfo* m_ptr; }
 /// <summary>gcroot holders: a GCHandle at offset 0.</summary>
-public unsafe struct it { public void* m_handle; }
-public unsafe struct iu { public void* m_handle; }
-public unsafe struct ki { public void* m_handle; }
+public unsafe struct EquipmentTypeRoot { public void* m_handle; }
+public unsafe struct UpdateParameterRoot { public void* m_handle; }
+public unsafe struct PartSizeRoot { public void* m_handle; }
 
-public static class a
-{
-  public unsafe struct ds { public fixed char m_text[64]; }
-}
+/// <summary>A name buffer of 64 wide characters.</summary>
+public unsafe struct NameBuffer { public fixed char m_text[64]; }
 
 public static class std
 {
-  public unsafe struct aw { public char* m_ptr; public ulong m_size; }
+  public unsafe struct wstring { public char* m_ptr; public ulong m_size; }
   public unsafe struct bp { public void* m_ptr; }
   public unsafe struct fi { public void* m_ptr; }
   public unsafe struct fu { public void* m_ptr; }

@@ -21,10 +21,10 @@ public class StartTests
       AcPpValidationRuleGroup group = m.Settings.RuleGroups.Single();
       Assert.Equal("Piping.Group.Guid", group.Guid);
       Assert.Equal(Module1.LoadResourceString(172u), group.Name);
-      Assert.Equal(Module1.bdy(173u), group.Description);
+      Assert.Equal(Module1.LoadResourceString(173u), group.Description);
       Assert.Equal(3, group.RuleGuids.Count);
-      Assert.Equal(System.Math.PI, Module1.ats);
-      Assert.Equal(System.Math.PI * 2, Module1.alp);
+      Assert.Equal(System.Math.PI, Module1.piValue4);
+      Assert.Equal(System.Math.PI * 2, Module1.twoPi3);
     }
   }
 
