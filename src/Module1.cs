@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Security;
-using System.Windows.Forms;
 using Autodesk.ProcessPower.P3D2ACP;
 using Autodesk.ProcessPower.PipingValidation;
 using Autodesk.ProcessPower.PnP3dCommonUIMgd;
@@ -72,7 +71,7 @@ internal partial class Module1
 		{
 			if (plantInsertACPCmd != null)
 			{
-				((IDisposable)plantInsertACPCmd).Dispose();
+				plantInsertACPCmd.Dispose();
 			}
 		}
 	}
@@ -88,7 +87,7 @@ internal partial class Module1
 		{
 			if (plantEditACPCmd != null)
 			{
-				((IDisposable)plantEditACPCmd).Dispose();
+				plantEditACPCmd.Dispose();
 			}
 		}
 	}
@@ -104,7 +103,7 @@ internal partial class Module1
 		{
 			if (plantRouteFromACPCmd != null)
 			{
-				((IDisposable)plantRouteFromACPCmd).Dispose();
+				plantRouteFromACPCmd.Dispose();
 			}
 		}
 	}
@@ -190,17 +189,17 @@ internal partial class Module1
 
 	internal static PnPTaskDialogResult acppShowCannotDetermineAutorouteAlertDialog()
 	{
-		return TaskDialogs.ShowCannotDetermineAutorouteAlertDialog((Control)null);
+		return TaskDialogs.ShowCannotDetermineAutorouteAlertDialog(null);
 	}
 
 	internal static PnPTaskDialogResult acppShowLineLockedAlertDialog()
 	{
-		return TaskDialogs.ShowLineLockedAlertDialog((Control)null);
+		return TaskDialogs.ShowLineLockedAlertDialog(null);
 	}
 
 	internal static PnPTaskDialogResult acppShowDestinationLineLockedAlertDialog()
 	{
-		return TaskDialogs.ShowDestinationLineLockedAlertDialog((Control)null);
+		return TaskDialogs.ShowDestinationLineLockedAlertDialog(null);
 	}
 
 	internal static unsafe std.wstring* MoveAssignWString(std.wstring* text, std.wstring* right)
@@ -326,59 +325,48 @@ internal partial class Module1
 	internal static unsafe void acppInitPipingValidationRules()
 	{
 		AcPpValidationManager instance = AcPpValidationManager.Instance;
-		bool flag = instance != null;
-		checked
+		if (instance != null)
 		{
-			if (flag)
+			string disconnectedGuid = DisconnectedRule.ConstGuid();
+			string propertyMismatchGuid = PropertyMismatchRule.ConstGuid();
+			string placeholderGuid = PlaceholderRule.ConstGuid();
+			if (!instance.Rules.ContainsGuid(disconnectedGuid))
 			{
-				string text = DisconnectedRule.ConstGuid();
-				string text2 = PropertyMismatchRule.ConstGuid();
-				string text3 = PlaceholderRule.ConstGuid();
-				bool flag2 = !instance.Rules.ContainsGuid(text);
-				if (flag2)
-				{
-					instance.Rules.Add(new DisconnectedRule());
-				}
-				bool flag3 = !instance.Rules.ContainsGuid(text2);
-				if (flag3)
-				{
-					instance.Rules.Add(new PropertyMismatchRule());
-				}
-				bool flag4 = !instance.Rules.ContainsGuid(text3);
-				if (flag4)
-				{
-					instance.Rules.Add(new PlaceholderRule());
-				}
-				AcPpValidationSettings settings = instance.Settings;
-				System.Collections.Specialized.StringCollection enabledRuleGuids = settings.EnabledRuleGuids;
-				bool flag5 = !enabledRuleGuids.Contains(text);
-				if (flag5)
-				{
-					settings.EnabledRuleGuids.Add(text);
-				}
-				bool flag6 = !enabledRuleGuids.Contains(text2);
-				if (flag6)
-				{
-					settings.EnabledRuleGuids.Add(text2);
-				}
-				bool flag7 = !enabledRuleGuids.Contains(text3);
-				if (flag7)
-				{
-					settings.EnabledRuleGuids.Add(text3);
-				}
-				string text4 = "Piping.Group.Guid";
-				bool flag8 = !settings.RuleGroups.ContainsGuid(text4);
-				if (flag8)
-				{
-					AcPpValidationRuleGroup acPpValidationRuleGroup = new AcPpValidationRuleGroup();
-					acPpValidationRuleGroup.Guid = text4;
-					acPpValidationRuleGroup.Description = LoadResourceString(173u);
-					acPpValidationRuleGroup.Name = LoadResourceString(172u);
-					acPpValidationRuleGroup.RuleGuids.Add(text);
-					acPpValidationRuleGroup.RuleGuids.Add(text3);
-					acPpValidationRuleGroup.RuleGuids.Add(text2);
-					settings.RuleGroups.Add(acPpValidationRuleGroup);
-				}
+				instance.Rules.Add(new DisconnectedRule());
+			}
+			if (!instance.Rules.ContainsGuid(propertyMismatchGuid))
+			{
+				instance.Rules.Add(new PropertyMismatchRule());
+			}
+			if (!instance.Rules.ContainsGuid(placeholderGuid))
+			{
+				instance.Rules.Add(new PlaceholderRule());
+			}
+			AcPpValidationSettings settings = instance.Settings;
+			System.Collections.Specialized.StringCollection enabledRuleGuids = settings.EnabledRuleGuids;
+			if (!enabledRuleGuids.Contains(disconnectedGuid))
+			{
+				settings.EnabledRuleGuids.Add(disconnectedGuid);
+			}
+			if (!enabledRuleGuids.Contains(propertyMismatchGuid))
+			{
+				settings.EnabledRuleGuids.Add(propertyMismatchGuid);
+			}
+			if (!enabledRuleGuids.Contains(placeholderGuid))
+			{
+				settings.EnabledRuleGuids.Add(placeholderGuid);
+			}
+			string groupGuid = "Piping.Group.Guid";
+			if (!settings.RuleGroups.ContainsGuid(groupGuid))
+			{
+				AcPpValidationRuleGroup acPpValidationRuleGroup = new AcPpValidationRuleGroup();
+				acPpValidationRuleGroup.Guid = groupGuid;
+				acPpValidationRuleGroup.Description = LoadResourceString(173u);
+				acPpValidationRuleGroup.Name = LoadResourceString(172u);
+				acPpValidationRuleGroup.RuleGuids.Add(disconnectedGuid);
+				acPpValidationRuleGroup.RuleGuids.Add(placeholderGuid);
+				acPpValidationRuleGroup.RuleGuids.Add(propertyMismatchGuid);
+				settings.RuleGroups.Add(acPpValidationRuleGroup);
 			}
 		}
 	}
@@ -897,16 +885,11 @@ internal partial class Module1
 	internal static void modifyEquipmentUI()
 	{
 		UIWrapper.initialize();
-		bool flag = UIWrapper.equipmentUICommands != null;
-		checked
+		if (UIWrapper.equipmentUICommands != null)
 		{
-			if (flag)
+			if (UIWrapper.selectEquipmentForModify())
 			{
-				bool flag2 = UIWrapper.selectEquipmentForModify();
-				if (flag2)
-				{
-					Module1.InvokeEquipmentCommand("eqModifyUI");
-				}
+				Module1.InvokeEquipmentCommand("eqModifyUI");
 			}
 		}
 	}
@@ -914,16 +897,11 @@ internal partial class Module1
 	internal static void convertEquipment()
 	{
 		UIWrapper.initialize();
-		bool flag = UIWrapper.equipmentUICommands != null;
-		checked
+		if (UIWrapper.equipmentUICommands != null)
 		{
-			if (flag)
+			if (UIWrapper.selectEquipmentForConvert(false))
 			{
-				bool flag2 = UIWrapper.selectEquipmentForConvert(false);
-				if (flag2)
-				{
-					Module1.InvokeEquipmentCommand("eqConvertUI");
-				}
+				Module1.InvokeEquipmentCommand("eqConvertUI");
 			}
 		}
 	}
@@ -931,8 +909,7 @@ internal partial class Module1
 	internal static void convertEquipmentCLI()
 	{
 		UIWrapper.initialize();
-		bool flag = UIWrapper.equipmentUICommands != null;
-		if (flag)
+		if (UIWrapper.equipmentUICommands != null)
 		{
 			UIWrapper.selectEquipmentForConvert(true);
 		}
@@ -941,8 +918,7 @@ internal partial class Module1
 	internal static void equipmentAttach()
 	{
 		UIWrapper.initialize();
-		bool flag = UIWrapper.equipmentUICommands != null;
-		if (flag)
+		if (UIWrapper.equipmentUICommands != null)
 		{
 			UIWrapper.selectEquipmentForAttach();
 		}
@@ -951,8 +927,7 @@ internal partial class Module1
 	internal static void equipmentDetach()
 	{
 		UIWrapper.initialize();
-		bool flag = UIWrapper.equipmentUICommands != null;
-		if (flag)
+		if (UIWrapper.equipmentUICommands != null)
 		{
 			UIWrapper.selectEquipmentForDetach();
 		}
@@ -961,8 +936,7 @@ internal partial class Module1
 	internal static void createModifyEquipmentCLI()
 	{
 		UIWrapper.initialize();
-		bool flag = UIWrapper.equipmentUICommands != null;
-		if (flag)
+		if (UIWrapper.equipmentUICommands != null)
 		{
 			Module1.InvokeEquipmentCommand("eqCreateModifyCLI");
 		}
@@ -971,8 +945,7 @@ internal partial class Module1
 	internal static void createEquipmentCLI()
 	{
 		UIWrapper.initialize();
-		bool flag = UIWrapper.equipmentUICommands != null;
-		if (flag)
+		if (UIWrapper.equipmentUICommands != null)
 		{
 			Module1.InvokeEquipmentCommand("eqCreateCLI");
 		}
@@ -981,8 +954,7 @@ internal partial class Module1
 	internal static void modifyEquipmentCLI()
 	{
 		UIWrapper.initialize();
-		bool flag = UIWrapper.equipmentUICommands != null;
-		if (flag)
+		if (UIWrapper.equipmentUICommands != null)
 		{
 			Module1.InvokeEquipmentCommand("eqModifyCLI");
 		}
