@@ -10,8 +10,7 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 	{
 		internal unsafe AcPp3dAutoRoute* GetImpObj()
 		{
-			IntPtr unmanagedObject = base.UnmanagedObject;
-			return (AcPp3dAutoRoute*)(void*)unmanagedObject;
+			return (AcPp3dAutoRoute*)(void*)base.UnmanagedObject;
 		}
 
 		protected internal AutoRoute(IntPtr unmanagedPointer, [MarshalAs(UnmanagedType.U1)] bool autoDelete)

@@ -10,8 +10,7 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 	{
 		internal unsafe AcPp3dBentPipe* GetImpObj()
 		{
-			IntPtr unmanagedObject = base.UnmanagedObject;
-			return (AcPp3dBentPipe*)(void*)unmanagedObject;
+			return (AcPp3dBentPipe*)(void*)base.UnmanagedObject;
 		}
 
 		protected internal BentPipe(IntPtr unmanagedPointer, [MarshalAs(UnmanagedType.U1)] bool autoDelete)

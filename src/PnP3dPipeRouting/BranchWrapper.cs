@@ -32,15 +32,13 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 
 		internal unsafe AcPp3dBranchPart* GetImpObj()
 		{
-			IntPtr unmanagedObject = base.UnmanagedObject;
-			return (AcPp3dBranchPart*)(void*)unmanagedObject;
+			return (AcPp3dBranchPart*)(void*)base.UnmanagedObject;
 		}
 
 		protected internal BranchWrapper(IntPtr unmanagedPointer, [MarshalAs(UnmanagedType.U1)] bool autoDelete)
 			: base(unmanagedPointer, autoDelete)
 		{
-			Autodesk.AutoCAD.DatabaseServices.ObjectId value = Autodesk.AutoCAD.DatabaseServices.ObjectId.Null;
-			m_LastId = value;
+			m_LastId = Autodesk.AutoCAD.DatabaseServices.ObjectId.Null;
 		}
 
 		public unsafe EPartType PartType
@@ -97,8 +95,7 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 						Module1.delete(ptr);
 					}
 				}
-				IntPtr unmanagedPointer = new IntPtr(ptr2);
-				return (Autodesk.ProcessPower.PnP3dObjects.Port)Create(typeof(Autodesk.ProcessPower.PnP3dObjects.Port), unmanagedPointer, true);
+				return (Autodesk.ProcessPower.PnP3dObjects.Port)Create(typeof(Autodesk.ProcessPower.PnP3dObjects.Port), new IntPtr(ptr2), true);
 			}
 		}
 
@@ -183,8 +180,7 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 						Module1.delete(ptr);
 					}
 				}
-				IntPtr unmanagedPointer = new IntPtr(ptr2);
-				return (Autodesk.ProcessPower.PnP3dObjects.Port)Create(typeof(Autodesk.ProcessPower.PnP3dObjects.Port), unmanagedPointer, true);
+				return (Autodesk.ProcessPower.PnP3dObjects.Port)Create(typeof(Autodesk.ProcessPower.PnP3dObjects.Port), new IntPtr(ptr2), true);
 			}
 		}
 
@@ -216,8 +212,7 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 						Module1.delete(ptr);
 					}
 				}
-				IntPtr unmanagedPointer = new IntPtr(ptr2);
-				return (Autodesk.ProcessPower.PnP3dObjects.Port)Create(typeof(Autodesk.ProcessPower.PnP3dObjects.Port), unmanagedPointer, true);
+				return (Autodesk.ProcessPower.PnP3dObjects.Port)Create(typeof(Autodesk.ProcessPower.PnP3dObjects.Port), new IntPtr(ptr2), true);
 			}
 		}
 

@@ -14,8 +14,7 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 
 		internal unsafe AcPp3dJoint* GetImpObj()
 		{
-			IntPtr unmanagedObject = base.UnmanagedObject;
-			return (AcPp3dJoint*)(void*)unmanagedObject;
+			return (AcPp3dJoint*)(void*)base.UnmanagedObject;
 		}
 
 		protected internal ConnectorWrapper(IntPtr unmanagedPointer, [MarshalAs(UnmanagedType.U1)] bool autoDelete)
@@ -88,7 +87,7 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 		[return: MarshalAs(UnmanagedType.U1)]
 		public static unsafe bool HasConnection(PartSizeProperties part1, Autodesk.ProcessPower.PnP3dObjects.Port port1, PartSizeProperties part2, Autodesk.ProcessPower.PnP3dObjects.Port port2)
 		{
-			return Module1.PortsConnected((AcPp3dPartSizeProperties*)(void*)((DisposableWrapper)part1).UnmanagedObject, (AcPp3dPort*)(void*)((DisposableWrapper)port1).UnmanagedObject, (AcPp3dPartSizeProperties*)(void*)((DisposableWrapper)part2).UnmanagedObject, (AcPp3dPort*)(void*)((DisposableWrapper)port2).UnmanagedObject);
+			return Module1.PortsConnected((AcPp3dPartSizeProperties*)(void*)part1.UnmanagedObject, (AcPp3dPort*)(void*)port1.UnmanagedObject, (AcPp3dPartSizeProperties*)(void*)part2.UnmanagedObject, (AcPp3dPort*)(void*)port2.UnmanagedObject);
 		}
 
 		public Pair FirstCreatedPort

@@ -10,8 +10,7 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 	{
 		internal unsafe AcPp3dElbowSpec* GetImpObj()
 		{
-			IntPtr unmanagedObject = base.UnmanagedObject;
-			return (AcPp3dElbowSpec*)(void*)unmanagedObject;
+			return (AcPp3dElbowSpec*)(void*)base.UnmanagedObject;
 		}
 
 		protected internal ElbowPart(IntPtr unmanagedPointer, [MarshalAs(UnmanagedType.U1)] bool autoDelete)
@@ -63,8 +62,7 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 						Module1.delete(ptr);
 					}
 				}
-				IntPtr unmanagedPointer = new IntPtr(ptr2);
-				return (Autodesk.ProcessPower.PnP3dObjects.Port)Create(typeof(Autodesk.ProcessPower.PnP3dObjects.Port), unmanagedPointer, true);
+				return (Autodesk.ProcessPower.PnP3dObjects.Port)Create(typeof(Autodesk.ProcessPower.PnP3dObjects.Port), new IntPtr(ptr2), true);
 			}
 		}
 
@@ -96,8 +94,7 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 						Module1.delete(ptr);
 					}
 				}
-				IntPtr unmanagedPointer = new IntPtr(ptr2);
-				return (Autodesk.ProcessPower.PnP3dObjects.Port)Create(typeof(Autodesk.ProcessPower.PnP3dObjects.Port), unmanagedPointer, true);
+				return (Autodesk.ProcessPower.PnP3dObjects.Port)Create(typeof(Autodesk.ProcessPower.PnP3dObjects.Port), new IntPtr(ptr2), true);
 			}
 		}
 
@@ -134,16 +131,14 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 			{
 				return null;
 			}
-			IntPtr unmanagedPointer = new IntPtr(ptr);
-			ElbowWrapper elbowWrapper = new ElbowWrapper(unmanagedPointer, true);
+			ElbowWrapper elbowWrapper = new ElbowWrapper(new IntPtr(ptr), true);
 			elbowWrapper.PartSizeProperties = PartSizeProperties;
 			return elbowWrapper;
 		}
 
 		public unsafe CutbackElbow CreateCutbackElbow(double angle)
 		{
-			AcPp3dCutbackElbow* value = Module1.ElbowSpecCreateCutbackElbow(GetImpObj(), angle);
-			return new CutbackElbow(new IntPtr(value), true);
+			return new CutbackElbow(new IntPtr(Module1.ElbowSpecCreateCutbackElbow(GetImpObj(), angle)), true);
 		}
 	}
 

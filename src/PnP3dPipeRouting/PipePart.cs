@@ -10,8 +10,7 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 	{
 		internal unsafe AcPp3dPipeSpec* GetImpObj()
 		{
-			IntPtr unmanagedObject = base.UnmanagedObject;
-			return (AcPp3dPipeSpec*)(void*)unmanagedObject;
+			return (AcPp3dPipeSpec*)(void*)base.UnmanagedObject;
 		}
 
 		protected internal PipePart(IntPtr unmanagedPointer, [MarshalAs(UnmanagedType.U1)] bool autoDelete)
@@ -95,14 +94,12 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 
 		public unsafe PipeWrapper CreatePipe()
 		{
-			AcPp3dPipeWrapper* value = Module1.PipeSpecCreatePipe(GetImpObj());
-			return new PipeWrapper(new IntPtr(value), true);
+			return new PipeWrapper(new IntPtr(Module1.PipeSpecCreatePipe(GetImpObj())), true);
 		}
 
 		public unsafe BentPipe CreateBend(double angle)
 		{
-			AcPp3dBentPipe* value = Module1.PipeSpecCreateBend(GetImpObj(), angle);
-			return new BentPipe(new IntPtr(value), true);
+			return new BentPipe(new IntPtr(Module1.PipeSpecCreateBend(GetImpObj(), angle)), true);
 		}
 	}
 

@@ -10,8 +10,7 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 	{
 		internal unsafe AcPp3dReducerPart* GetImpObj()
 		{
-			IntPtr unmanagedObject = base.UnmanagedObject;
-			return (AcPp3dReducerPart*)(void*)unmanagedObject;
+			return (AcPp3dReducerPart*)(void*)base.UnmanagedObject;
 		}
 
 		protected internal ReducerWrapper(IntPtr unmanagedPointer, [MarshalAs(UnmanagedType.U1)] bool autoDelete)

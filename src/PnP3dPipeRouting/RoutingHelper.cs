@@ -7,23 +7,19 @@ namespace Autodesk.ProcessPower.PnP3dPipeRouting
 	{
 		public static Matrix3d CalculateAlignMatrix(Port port, Port referencePort, Port attachToPort, Port toReferencePort)
 		{
-			Vector3d vector3d1 = CalculateNormal(port, referencePort);
-			Vector3d vector3d = CalculateNormal(attachToPort, toReferencePort);
-			Matrix3d result = CalculateAttachMatrix(port, vector3d1, attachToPort, vector3d);
+			Vector3d normal = CalculateNormal(port, referencePort);
+			Vector3d attachNormal = CalculateNormal(attachToPort, toReferencePort);
+			Matrix3d result = CalculateAttachMatrix(port, normal, attachToPort, attachNormal);
 			if (referencePort != null && !referencePort.IsNull && toReferencePort != null && !toReferencePort.IsNull)
 			{
 				Point3d position = referencePort.Position;
 				position = position.TransformBy(result);
-				Point3d position2 = toReferencePort.Position;
-				double num = position.DistanceTo(position2);
-				Point3d position3 = attachToPort.Position;
-				Vector3d direction = attachToPort.Direction;
-				Matrix3d matrix3d2 = Matrix3d.Rotation(Module1.piValue4, direction, position3);
-				position = position.TransformBy(matrix3d2);
-				Point3d position4 = toReferencePort.Position;
-				if (position.DistanceTo(position4) < num)
+				double distance = position.DistanceTo(toReferencePort.Position);
+				Matrix3d halfTurn = Matrix3d.Rotation(Module1.piValue4, attachToPort.Direction, attachToPort.Position);
+				position = position.TransformBy(halfTurn);
+				if (position.DistanceTo(toReferencePort.Position) < distance)
 				{
-					result = result.PreMultiplyBy(matrix3d2);
+					result = result.PreMultiplyBy(halfTurn);
 				}
 			}
 			return result;
