@@ -794,11 +794,8 @@ namespace Autodesk.ProcessPower.PnP3dEquipment
       {
         Uri uri = new Uri(EquipmentTypeUri, UriKind.Relative);
         Uri parturi = PackUriHelper.CreatePartUri(uri);
-        using(uri as IDisposable)
-        {
-          //delete the existing equipment
-          package.DeletePart(parturi);
-        }
+        //delete the existing equipment
+        package.DeletePart(parturi);
 
         // create and add the new part
         PackagePart part = package.CreatePart(parturi, "text/xml", CompressionOption.Normal);
@@ -877,11 +874,7 @@ namespace Autodesk.ProcessPower.PnP3dEquipment
       {
         Uri baseUri = new Uri("/",UriKind.Relative);
         Uri uri = PackUriHelper.ResolvePartUri(baseUri, prs.TargetUri);
-        using(baseUri as IDisposable)
-        using(uri as IDisposable)
-        {
-          partPackage = package.GetPart(uri);
-        }
+        partPackage = package.GetPart(uri);
       }
       return partPackage;
     }

@@ -40,11 +40,11 @@ namespace Autodesk.ProcessPower.PnP3dEquipment
 	
 		protected string safeGet(string key)
 		{
-			PropertyInfo left = this.PortProperties[key];
+			PropertyInfo prop = this.PortProperties[key];
 			string result;
-			if (left != null)
+			if (prop != null)
 			{
-				result = left.Value;
+				result = prop.Value;
 			}
 			else
 			{
@@ -54,10 +54,10 @@ namespace Autodesk.ProcessPower.PnP3dEquipment
 		}
 		protected void safeSet(string key, string value)
 		{
-			PropertyInfo left = this.PortProperties[key];
-			if (left != null)
+			PropertyInfo prop = this.PortProperties[key];
+			if (prop != null)
 			{
-				left.Value = value;
+				prop.Value = value;
 			}
 		}
 		#endregion
@@ -118,24 +118,23 @@ namespace Autodesk.ProcessPower.PnP3dEquipment
 
         public void ResetTagRelatedProperties(DataLinksManager dlm)
         {
-            StringCollection stringCollection = null;
-            StringCollection stringCollection2 = null;
-            dlm.GetDefaultValuesForAllProperties("Nozzle", ref stringCollection, ref stringCollection2);
-            FormatField[] array = RetrieveNozzleTagFields(dlm, PpObjectId.Null, null);
+            StringCollection names = null;
+            StringCollection values = null;
+            dlm.GetDefaultValuesForAllProperties("Nozzle", ref names, ref values);
+            FormatField[] tagFields = RetrieveNozzleTagFields(dlm, PpObjectId.Null, null);
 
-            for (int i = 0; i < stringCollection.Count; i++)
+            for (int i = 0; i < names.Count; i++)
             {
-                string tagName = stringCollection[i];
-                for (int j = 0; j < array.Length; j++)
+                string tagName = names[i];
+                for (int j = 0; j < tagFields.Length; j++)
                 {
-                    FormatField formatField = array[j];
+                    FormatField formatField = tagFields[j];
                     if (tagName == formatField.msPropertyName)
                     {
                         PropertyInfo property = m_Properties[tagName];
                         if (property != null)
                         {
-                            string str = stringCollection2[i];
-                            property.Value=(((str != null) ? str : string.Empty));
+                            property.Value = values[i] ?? string.Empty;
                         }
                     }
                 }
@@ -317,16 +316,15 @@ namespace Autodesk.ProcessPower.PnP3dEquipment
                     PnPDatabase database = rep.Database;
                     if (database.Tables.Contains("MigratePartSizeRecordIds"))
                     {
-                        PnPSelectFilter pnPSelectFilter = database.Tables["MigratePartSizeRecordIds"].PrepareFilter("OldPartSizeRecordId=:GUID");
-                        PnPFilterParameter pnPFilterParameter = pnPSelectFilter.Parameters["GUID"];
-                        pnPFilterParameter.ParamType = typeof(Guid);
-                        pnPFilterParameter.Value = new Guid(piece);
-                        PnPRow[] array = pnPSelectFilter.Execute(null, false);
-                        if (array.Length > 0)
+                        PnPSelectFilter filter = database.Tables["MigratePartSizeRecordIds"].PrepareFilter("OldPartSizeRecordId=:GUID");
+                        PnPFilterParameter guidParam = filter.Parameters["GUID"];
+                        guidParam.ParamType = typeof(Guid);
+                        guidParam.Value = new Guid(piece);
+                        PnPRow[] rows = filter.Execute(null, false);
+                        if (rows.Length > 0)
                         {
-                            piece = array[0]["NewPartSizeRecordId"].ToString();
-                            Guid pguid = new Guid(piece);
-                            mgdPart = rep.FindPart(pguid);
+                            piece = rows[0]["NewPartSizeRecordId"].ToString();
+                            mgdPart = rep.FindPart(new Guid(piece));
                             if (mgdPart != null)
                             {
                                 this.PartSizeRecordId = piece;
