@@ -158,14 +158,14 @@ namespace Autodesk.ProcessPower.PnP3dPlaceholderUtil
 				spec = spec + ".pspc";
 
 				PartsRepository.PartsRepository rep = null;
-				string fileName = string.Empty;
+				string folderPath = string.Empty;
 
-				fileName = CustomPartSpecsFolderPath();
-				if (string.IsNullOrEmpty(fileName))
+				folderPath = CustomPartSpecsFolderPath();
+				if (string.IsNullOrEmpty(folderPath))
 				{
 					return null;
 				}
-				spec = fileName + "\\" + spec;
+				spec = folderPath + "\\" + spec;
 				rep = PartsRepository.PartsRepository.Open ( spec );
 				return rep;
 			}
@@ -204,10 +204,7 @@ namespace Autodesk.ProcessPower.PnP3dPlaceholderUtil
 
 		unsafe public static ObjectId AcDbObjectIdToObjectId (AcDbObjectId * objId)
 		{
-			System.IntPtr p = new System.IntPtr(*(long*)objId);
-			ObjectId newObjId = new ObjectId(p);
-
-			return newObjId;
+			return new ObjectId(new System.IntPtr(*(long*)objId));
 		}
         
 		public string GetStringedParameters ()

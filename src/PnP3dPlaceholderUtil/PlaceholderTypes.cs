@@ -26,18 +26,18 @@ namespace Autodesk.ProcessPower.PnP3dPlaceholderUtil
 				return list;
 			}
 			string[] commandLineArgs = Environment.GetCommandLineArgs();
-			string text = string.Empty;
+			string exeFolder = string.Empty;
 			if (commandLineArgs != null)
 			{
-				text = System.IO.Path.GetDirectoryName(commandLineArgs[0]);
+				exeFolder = System.IO.Path.GetDirectoryName(commandLineArgs[0]);
 			}
 			AppStringTableReader appStringTableReader = new AppStringTableReader();
 			System.Globalization.CultureInfo currentUICulture = System.Globalization.CultureInfo.CurrentUICulture;
-			string text2 = System.IO.Path.Combine(RegUtils.GetLocalMachineVerticalEnvPath(), currentUICulture.Name);
-			text2 = System.IO.Path.Combine(text2, "DisplayNames.xml");
-			string translationFile = System.IO.Path.Combine(text, currentUICulture.Name + ".xml");
-			appStringTableReader.TranslationFile = text2;
-			appStringTableReader.CustomizationFile = translationFile;
+			string translationFile = System.IO.Path.Combine(RegUtils.GetLocalMachineVerticalEnvPath(), currentUICulture.Name);
+			translationFile = System.IO.Path.Combine(translationFile, "DisplayNames.xml");
+			string customizationFile = System.IO.Path.Combine(exeFolder, currentUICulture.Name + ".xml");
+			appStringTableReader.TranslationFile = translationFile;
+			appStringTableReader.CustomizationFile = customizationFile;
 			customPartsRepository.StringTable = appStringTableReader;
 			PartQueryResults partQueryResults = customPartsRepository.SelectParts("EngineeringItems", "PnPClassName <> 'Pipe'");
 			try
@@ -74,18 +74,18 @@ namespace Autodesk.ProcessPower.PnP3dPlaceholderUtil
 				return list;
 			}
 			string[] commandLineArgs = Environment.GetCommandLineArgs();
-			string text = string.Empty;
+			string exeFolder = string.Empty;
 			if (commandLineArgs != null)
 			{
-				text = System.IO.Path.GetDirectoryName(commandLineArgs[0]);
+				exeFolder = System.IO.Path.GetDirectoryName(commandLineArgs[0]);
 			}
 			AppStringTableReader appStringTableReader = new AppStringTableReader();
 			System.Globalization.CultureInfo currentUICulture = System.Globalization.CultureInfo.CurrentUICulture;
-			string text2 = System.IO.Path.Combine(RegUtils.GetLocalMachineVerticalEnvPath(), currentUICulture.Name);
-			text2 = System.IO.Path.Combine(text2, "DisplayNames.xml");
-			string translationFile = System.IO.Path.Combine(text, currentUICulture.Name + ".xml");
-			appStringTableReader.TranslationFile = text2;
-			appStringTableReader.CustomizationFile = translationFile;
+			string translationFile = System.IO.Path.Combine(RegUtils.GetLocalMachineVerticalEnvPath(), currentUICulture.Name);
+			translationFile = System.IO.Path.Combine(translationFile, "DisplayNames.xml");
+			string customizationFile = System.IO.Path.Combine(exeFolder, currentUICulture.Name + ".xml");
+			appStringTableReader.TranslationFile = translationFile;
+			appStringTableReader.CustomizationFile = customizationFile;
 			placeholderRepository.StringTable = appStringTableReader;
 			PartQueryResults partQueryResults = placeholderRepository.SelectParts("EngineeringItems", null);
 			try

@@ -21,21 +21,19 @@ namespace Autodesk.ProcessPower.PnP3dPlaceholderUtil
 			if (!string.IsNullOrEmpty(TagFormat))
 			{
 				FormatToolsUtil formatToolsUtil = new FormatToolsUtil();
-				IntPtr val = new IntPtr(*(long*)obj);
-				ObjectId objectId = new ObjectId(val);
-				FormatField[] array = formatToolsUtil.TokenizeValueAgainstFormatString(TagFormat, Tag, objectId, bForceEvaluate: true);
-				int num = 0;
-				if (0 < array.Length)
+				ObjectId objectId = new ObjectId(new IntPtr(*(long*)obj));
+				FormatField[] fields = formatToolsUtil.TokenizeValueAgainstFormatString(TagFormat, Tag, objectId, bForceEvaluate: true);
+				int i = 0;
+				if (0 < fields.Length)
 				{
 					do
 					{
-						FormatField formatField = array[num];
-						string text = formatField.msValue;
+						FormatField formatField = fields[i];
 						string propertyName = formatField.msClassOrCategory + "." + formatField.msPropertyName;
-						formatToolsUtil.AssignProperty(text, propertyName, objectId);
-						num++;
+						formatToolsUtil.AssignProperty(formatField.msValue, propertyName, objectId);
+						i++;
 					}
-					while (num < array.Length);
+					while (i < fields.Length);
 				}
 			}
 		}

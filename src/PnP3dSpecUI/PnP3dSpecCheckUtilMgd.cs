@@ -11,7 +11,6 @@ using Autodesk.ProcessPower.DataObjects;
 using Autodesk.ProcessPower.DataLinks;
 using Autodesk.ProcessPower.Validation.PnIDValidator;
 using Autodesk.AutoCAD.ApplicationServices;
-using System.Collections.Generic;
 using ObjectIDList = System.Collections.Generic.List<Autodesk.AutoCAD.DatabaseServices.ObjectId>;
 
 namespace Autodesk.ProcessPower.PnP3dSpecUI
@@ -84,7 +83,7 @@ namespace Autodesk.ProcessPower.PnP3dSpecUI
 
     public static unsafe bool IsAcadBusy()
     {
-      return (1 == acedIsInputPending()) ? true : false;
+      return 1 == acedIsInputPending();
     }
 
     public static unsafe bool DrawingCanAccept3dParts(Database dwg)
@@ -101,7 +100,7 @@ namespace Autodesk.ProcessPower.PnP3dSpecUI
         {
           return false;
         }
-        return (linksManager.GetDrawingId(dwg) == -1) ? false : true;
+        return linksManager.GetDrawingId(dwg) != -1;
       }
       catch (System.Exception)
       {
@@ -126,10 +125,7 @@ namespace Autodesk.ProcessPower.PnP3dSpecUI
     }
     unsafe internal static ObjectId AcDbObjectIdToObjectId(AcDbObjectId* objId)
     {
-      ObjectId id;
-      IntPtr impObj = new IntPtr(*(long*)objId);
-      id = new ObjectId(impObj);
-      return id;
+      return new ObjectId(new IntPtr(*(long*)objId));
     }
 
     unsafe internal static void UpdateCheckResults(ref Dictionary<PnP3dSpecCheckKey, PnP3dSpecCheckValue> checkResults, string partFamilyId, string specName, 

@@ -17,16 +17,16 @@ namespace Autodesk.ProcessPower.PnP3dTagUtil
         if (0 == objCol.Count)
           return -1;
 
-        int dwId = lineGroupIdFromObjId(objCol[0]);
+        int lineGroupId = lineGroupIdFromObjId(objCol[0]);
         for (int i = 1; i < objCol.Count; i++)
         {
           ObjectId objId = objCol[i];
-          if (dwId != lineGroupIdFromObjId(objId))
+          if (lineGroupId != lineGroupIdFromObjId(objId))
           {
             return -1;
           }
         }
-        return dwId;
+        return lineGroupId;
       }
       finally
       {
