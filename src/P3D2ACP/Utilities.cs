@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Collections;
-using System.Reflection;
 using System.Xml;
 using System.IO;
 using Autodesk.ProcessPower.Common;
@@ -44,25 +43,25 @@ namespace Autodesk.ProcessPower.P3D2ACP
         //      given acp propery name, return p3d property name
         public string GetP3DPropValue(string acpPropName)
         {
-            string dummy = string.Empty;
+            string p3dPropName = string.Empty;
 
             if(m_apschema.ContainsKey(acpPropName)==true)
-				dummy = m_apschema[acpPropName]; 
+				p3dPropName = m_apschema[acpPropName]; 
 			else
-				dummy = acpPropName;
-            return dummy;
+				p3dPropName = acpPropName;
+            return p3dPropName;
         } // method
 
         // Summary:
         //      given p3d property name, return acp property name as defined in schema
         public string GetACPPropValue(string p3dPropName)
         {
-            string dummy = string.Empty;
+            string acpPropName = string.Empty;
 			if(m_paschema.ContainsKey(p3dPropName)==true)
-				dummy = m_paschema[p3dPropName];
+				acpPropName = m_paschema[p3dPropName];
 			else
-				dummy = p3dPropName;
-            return dummy;
+				acpPropName = p3dPropName;
+            return acpPropName;
         } // method
 
         // Summary:
@@ -76,8 +75,6 @@ namespace Autodesk.ProcessPower.P3D2ACP
 				m_apschema = new Dictionary<string, string>();
 
 				// retrieve the path for folder to store stanard mapping xml files
-				Assembly a = Assembly.GetExecutingAssembly();
-				string fullpath = a.Location;
 				string path = Path.Combine(RegUtils.GetLocalMachineVerticalEnvPath(), "P3d2ACPPortMapping.xml");
 
                 //Read Port Mapping Xml
@@ -111,29 +108,29 @@ namespace Autodesk.ProcessPower.P3D2ACP
 		//		read the mapping xmls
 		void ReadXML(XmlDocument doc, string path)
 		{
-			string dummy;
+			string p3dValue;
 
 			XmlNodeList mapNodes = doc.SelectNodes(path);
 
 			for(int i=0; i<mapNodes.Count; i++)
 			{
 				//read a pair of infos
-				dummy = string.Empty;
-				XmlAttribute p3dp = mapNodes[i].Attributes["p3dValue"];
-				if(p3dp!=null)
-					dummy = p3dp.Value;
+				p3dValue = string.Empty;
+				XmlAttribute p3dAttr = mapNodes[i].Attributes["p3dValue"];
+				if(p3dAttr!=null)
+					p3dValue = p3dAttr.Value;
 
 				//read a pair of infos
-				string acpp = string.Empty;
-				XmlAttribute acpv = mapNodes[i].Attributes["acpValue"];
-				if(acpv!=null)
-					acpp = acpv.Value;
+				string acpValue = string.Empty;
+				XmlAttribute acpAttr = mapNodes[i].Attributes["acpValue"];
+				if(acpAttr!=null)
+					acpValue = acpAttr.Value;
 
-				if(dummy.Length>0)
+				if(p3dValue.Length>0)
 				{
 					//add to hash table
-					m_paschema[dummy] = acpp;
-					m_apschema[acpp] = dummy;
+					m_paschema[p3dValue] = acpValue;
+					m_apschema[acpValue] = p3dValue;
 				}
 			}
 		} // method

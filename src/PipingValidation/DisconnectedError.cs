@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using Autodesk.ProcessPower.PnIDDwgValidation;
-using PartsRepository = Autodesk.ProcessPower.PnIDDwgValidation;
 
 
 namespace Autodesk.ProcessPower.PipingValidation

@@ -8,7 +8,7 @@ namespace Autodesk.ProcessPower.PipingValidation
     class PlaceholderError : DrawingError
     {
         public PlaceholderError(string dwgGuid)
-           : base("Parts In Modelspace Do Not Have Associated Annotation Placeholders", "Piping.PlaceholderError.Guid", PlaceholderRule.ConstGuid(), dwgGuid)
+           : base("Parts In Modelspace Do Not Have Associated Annotation Placeholders", ConstGuid(), PlaceholderRule.ConstGuid(), dwgGuid)
         {
         }
 

@@ -8,7 +8,7 @@ namespace Autodesk.ProcessPower.PipingValidation
     class PropertyMismatchError : DrawingError
     {
         public PropertyMismatchError(string dwgGuid)
-           : base("Parts In Model Space And Dynamic Content In Paperspace Must Have Same Property Values", "Piping.PropertyMismatchError.Guid", PropertyMismatchRule.ConstGuid(), dwgGuid)
+           : base("Parts In Model Space And Dynamic Content In Paperspace Must Have Same Property Values", ConstGuid(), PropertyMismatchRule.ConstGuid(), dwgGuid)
         {
         }
 

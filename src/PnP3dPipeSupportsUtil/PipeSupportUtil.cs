@@ -7,13 +7,11 @@ namespace Autodesk.ProcessPower.PnP3dPipeSupportsUtil
     {
         public static void GetDistance(ParameterInfo pi) 
         {
-            Point3d basePt = new Point3d(0.0, 0.0, 0.0);
-            GetDistance(pi, null, basePt, false);
+            GetDistance(pi, null, Point3d.Origin, false);
         }
         public static void GetDistance(ParameterInfo pi, string prompt)
         {
-            Point3d basePt = new Point3d(0.0, 0.0, 0.0);
-            GetDistance(pi, prompt, basePt, false);
+            GetDistance(pi, prompt, Point3d.Origin, false);
         }
 
         public static void GetDistance(ParameterInfo pi, string prompt, Point3d basePt)
