@@ -822,7 +822,7 @@ internal partial class Module1
 
 	internal static unsafe void FreeContainerProxy(std.jp* container)
 	{
-		cmd((std._Container_base12*)container);
+		OrphanAll((std._Container_base12*)container);
 		delete(*(void**)container);
 		*(void**)container = null;
 	}

@@ -142,7 +142,7 @@ internal partial class Module1
   internal static unsafe void CompassManagerAutoShowDestructor(void* p) { }
   internal static unsafe void ObjectDestructor(AcDbObject* o) { }
   internal static unsafe void ContainerBaseDestructor(std._Container_base12* c) { }
-  internal static unsafe void cmd(std._Container_base12* c) { }
+  internal static unsafe void OrphanAll(std._Container_base12* c) { }
   internal static unsafe void FittingAddCmdDestructor(AcPp3dFittingAddCmd* c) { }
 
   /// <summary>Moves [first, last) to dest (one pointer each) and returns the end of dest.</summary>
